@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Microsoft.ApplicationBlocks.Data;
-using Prisanor.RENNENEX.BusinessRuleInterface;
 using Prisanor.RENNENEX.Common;
 
 namespace Prisanor.RENNENEX.DataAccess

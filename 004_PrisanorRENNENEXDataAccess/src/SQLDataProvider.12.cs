@@ -4,7 +4,6 @@ namespace Prisanor.RENNENEX.DataAccess
     using System.Data;
     using System.Data.SqlClient;
 
-    using Prisanor.Common;
 
     using Prisanor.RENNENEX.Common;
 

@@ -1375,7 +1375,7 @@ namespace Prisanor.SQLBackupService
         private void InitializeComponent()
 		{
 		    CanPauseAndContinue = true;
-        	ServiceName = "SQLBackupService";
+        	ServiceName = "Prisanor.SQLBackupService";
 		}
 
 		#endregion

@@ -462,7 +462,7 @@ namespace Prisanor.SQLDatabaseManager
 									// to match; those indexes depend on the order of the combo
 									// items.
 									oServer.DatabaseList.AddNew(Program.DBName, "", "", 
-										Prisanor.BackupObjects.Static.BackupScheduleType.EveryWeek,
+										Prisanor.BackupObjects.Static.BackupScheduleType.WeeklyBackup,
 										DayOfWeek.Sunday, new TimeSpan(2, 0, 0), 28);
 									uiComboBackupSchedule.SelectedIndex = 2;	// every week
 									uiComboBackupDay.SelectedIndex = 0;			// Sunday
@@ -475,9 +475,9 @@ namespace Prisanor.SQLDatabaseManager
 								else 
 								{
 									uiComboBackupSchedule.SelectedValue = oDatabase.BackupSchedule;
-									// A monthly schedule does not use a weekday, so the day combo
+									// A daily schedule does not use a weekday, so the day combo
 									// is reset to its first item.
-									if (oDatabase.BackupSchedule == Prisanor.BackupObjects.Static.BackupScheduleType.EveryMonth)
+									if (oDatabase.BackupSchedule == Prisanor.BackupObjects.Static.BackupScheduleType.DailyBackup)
 										uiComboBackupDay.SelectedIndex = 0;
 									else
 										uiComboBackupDay.SelectedValue = oDatabase.DayOfWeek;

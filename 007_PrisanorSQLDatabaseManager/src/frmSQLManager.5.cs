@@ -726,11 +726,11 @@ namespace Prisanor.SQLDatabaseManager
                         {
                             string schedule = xmlReader.GetAttribute("BackupSchedule");
                             BackupScheduleType bs;
-                            // Any schedule text other than Daily or Weekly, including a missing
-                            // attribute, is read as Monthly.
-                            if (schedule == BackupScheduleType.Daily.ToString()) bs = BackupScheduleType.Daily;
-                            else if (schedule == BackupScheduleType.Weekly.ToString()) bs = BackupScheduleType.Weekly;
-                            else bs = BackupScheduleType.Monthly;
+                            // Any schedule text other than DailyBackup or WeeklyBackup, including a
+                            // missing attribute, is read as NoBackup.
+                            if (schedule == BackupScheduleType.DailyBackup.ToString()) bs = BackupScheduleType.DailyBackup;
+                            else if (schedule == BackupScheduleType.WeeklyBackup.ToString()) bs = BackupScheduleType.WeeklyBackup;
+                            else bs = BackupScheduleType.NoBackup;
 
                             DayOfWeek dayOfWeek;
                             if (xmlReader.GetAttribute("DayOfWeek") == null) dayOfWeek = DayOfWeek.Sunday;

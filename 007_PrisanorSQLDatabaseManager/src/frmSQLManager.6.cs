@@ -202,12 +202,12 @@ namespace Prisanor.SQLDatabaseManager
                     dbItem.BackupSchedule = (BackupScheduleType) uiComboBackupSchedule.SelectedValue;
                     // The day is stored only for Weekly, and the time only for Weekly or Daily.
                     // Other schedule types keep their earlier day and time values.
-                    if (dbItem.BackupSchedule == BackupScheduleType.Weekly)
+                    if (dbItem.BackupSchedule == BackupScheduleType.WeeklyBackup)
                     {
                         dbItem.DayOfWeek = (DayOfWeek) uiComboBackupDay.SelectedValue;
                         dbItem.TimeOfDay = (TimeSpan) uiComboBackupTime.SelectedValue;
                     }
-                    if (dbItem.BackupSchedule == BackupScheduleType.Daily)
+                    if (dbItem.BackupSchedule == BackupScheduleType.DailyBackup)
                         dbItem.TimeOfDay = (TimeSpan) uiComboBackupTime.SelectedValue;
                     dbItem.KeepBackupsFor = Convert.ToInt16(uiComboKeepBKFor.SelectedValue);
                 }
@@ -733,14 +733,14 @@ namespace Prisanor.SQLDatabaseManager
             uiComboBackupDay.Items.Clear();
             if (uiComboBackupSchedule.SelectedValue != null)
             {
-                if ((BackupScheduleType) uiComboBackupSchedule.SelectedValue == BackupScheduleType.Daily)
+                if ((BackupScheduleType) uiComboBackupSchedule.SelectedValue == BackupScheduleType.DailyBackup)
                 {
                     uiComboBackupDay.Items.Add(Prisanor.RENNENEX.Localization.LocalizationFunctions.GetLocalizedText(Program.LanguageID, "Common", "Everyday"), null);
                     uiComboBackupDay.SelectedIndex = 0;
                     uiComboBackupDay.Enabled = true;
                     uiComboBackupTime.Enabled = true;
                 }
-                else if ((BackupScheduleType) uiComboBackupSchedule.SelectedValue == BackupScheduleType.Weekly)
+                else if ((BackupScheduleType) uiComboBackupSchedule.SelectedValue == BackupScheduleType.WeeklyBackup)
                 {
                     uiComboBackupDay.Items.Add(Prisanor.RENNENEX.Localization.LocalizationFunctions.GetLocalizedText(Program.LanguageID, "Common", "Sunday"), DayOfWeek.Sunday);
                     if (mBackupDay == DayOfWeek.Sunday)

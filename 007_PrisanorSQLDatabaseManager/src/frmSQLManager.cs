@@ -343,7 +343,14 @@ namespace Prisanor.SQLDatabaseManager
             string ConnectionString = string.Format(Program.settings.LocalizationConnectionString, InstallPath);
             // The available languages are loaded before InitializeComponent and GetLocalizedText,
             // because the localized text and the language prompt in Load both depend on this list.
-            Prisanor.RENNENEX.Localization.LocalizationFunctions.AvailableLanguages.Load(ConnectionString, Program.LanguageID);
+            // Without a readable language database the form still opens, showing the text keys.
+            try
+            {
+                Prisanor.RENNENEX.Localization.LocalizationFunctions.AvailableLanguages.Load(ConnectionString, Program.LanguageID);
+            }
+            catch (Exception ex)
+            {
+            }
 
             // Controls exist only after this call, so every control access in the constructor must
             // stay below it.

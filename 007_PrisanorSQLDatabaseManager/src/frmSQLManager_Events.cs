@@ -689,10 +689,10 @@ namespace Prisanor.SQLDatabaseManager
 
                             if (uiDatabaseItem == null)
                             {
-                                // A new entry defaults to a nightly backup on Sunday at 02:00 with
+                                // A new entry defaults to a weekly backup on Sunday at 02:00 with
                                 // a value of 28. The combo indices set below are meant to show the
                                 // same schedule.
-                                uiServerItem.DatabaseList.AddNew(Program.DBName, "", "", Prisanor.BackupObjects.Static.BackupScheduleType.Nightly, DayOfWeek.Sunday, new TimeSpan(2,0,0), 28);
+                                uiServerItem.DatabaseList.AddNew(Program.DBName, "", "", Prisanor.BackupObjects.Static.BackupScheduleType.WeeklyBackup, DayOfWeek.Sunday, new TimeSpan(2,0,0), 28);
 
                                 uiComboBackupSchedule.SelectedIndex = 2;
                                 uiComboBackupDay.SelectedIndex = 0;

@@ -2,11 +2,7 @@ using System;
 using System.Xml;
 using System.Security;
 
-using Prisanor.Common;
-using Prisanor.Common.Data;
-using Prisanor.Common.Security;
-using Prisanor.Common.Calendarization;
-using Prisanor.RENNENEX.Platform.Localization;
+using Prisanor.RENNENEX.Localization;
 
 namespace Prisanor.RENNENEX.Platform
 {

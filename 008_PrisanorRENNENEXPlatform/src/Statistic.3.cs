@@ -4,12 +4,10 @@ using System.Collections.Generic;
 
 
 using Prisanor.RENNENEX.Common;
-using Prisanor.RENNENEX.Common.DataAccess;
+using Prisanor.RENNENEX.DataAccess;
 using Prisanor.RENNENEX.Localization;
 
-using Prisanor.RENNENEX.Enumerations;
 using System.Linq;
-using Prisanor.RENNENEX.Common.DataAccess.Queries;
 using Prisanor.RENNENEX.Platform;
 
 namespace Prisanor.RENNENEX.Platform
@@ -1073,7 +1071,7 @@ namespace Prisanor.RENNENEX.Platform
 					equationList = Array.CreateInstance(typeof(System.String), equDS.Equation.Count);
 
 					int i = 0;
-					foreach (Common.dsEquation.tblEquationRow er in equDS.Equation.Rows)
+					foreach (Common.dsStatistic.EquationRow er in equDS.Equation.Rows)
 					{
 						string eq = er.Equation;
                         equationList.SetValue(eq.ToString(), i);

@@ -17,7 +17,7 @@ namespace Prisanor.RENNENEX.Platform
         public void CalculateValues(User RequestingUser, DateTime StartingDate)
         {
             //if its of type standard or combination it doesn't get recalculated
-            if (m_graphType == StatGraphType.None || m_graphType == StatGraphType.Combination)
+            if (m_graphType == StatGraphType.Standard || m_graphType == StatGraphType.Combination)
             {
                 return;
             }

@@ -1,6 +1,5 @@
 using System;
 using Prisanor.RENNENEX.DataAccess;
-using Common;
 
 namespace Prisanor.RENNENEX.Platform
 {

@@ -1,0 +1,66 @@
+using System;
+using System.Diagnostics;
+
+namespace Prisanor.RENNENEX.Common
+{
+    /// <summary>
+    /// Levels for Logger.Log; the number is recorded with the entry.
+    /// </summary>
+    public enum LoggerLevel
+    {
+        Level1 = 1,
+        Level2,
+        Level3,
+        Level4,
+        Level5
+    }
+
+    /// <summary>
+    /// StackTrace records the current call stack after the message.
+    /// </summary>
+    public enum LogLevel
+    {
+        StackTrace
+    }
+
+    /// <summary>
+    /// Writes the errors caught by the data provider and the business objects to the Application
+    /// event log under the source "Prisanor RENNENEX".
+    /// </summary>
+    public class Logger
+    {
+        public const string EVENT_SOURCE = "Prisanor RENNENEX";
+
+        public enum EntryType
+        {
+            Error = EventLogEntryType.Error,
+            Warning = EventLogEntryType.Warning,
+            Information = EventLogEntryType.Information
+        }
+
+        //-----------------------------------------------------------------------------------------
+        /// <summary> Logs an error; the level is stored as the entry's event ID.</summary>
+        public static void Log(string message, int level)
+        {
+            EventLog.WriteEntry(EVENT_SOURCE, message, EventLogEntryType.Error, level);
+        }
+
+        //-----------------------------------------------------------------------------------------
+        public static void Log(string message, LoggerLevel level)
+        {
+            Log(message, (int)level);
+        }
+
+        //-----------------------------------------------------------------------------------------
+        public static void Log(string message, EntryType entryType)
+        {
+            EventLog.WriteEntry(EVENT_SOURCE, message, (EventLogEntryType)entryType);
+        }
+
+        //-----------------------------------------------------------------------------------------
+        public static void Log(string message, LogLevel level)
+        {
+            EventLog.WriteEntry(EVENT_SOURCE, message + Environment.NewLine + Environment.StackTrace, EventLogEntryType.Error);
+        }
+    }
+}

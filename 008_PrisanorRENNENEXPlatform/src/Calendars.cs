@@ -1,0 +1,196 @@
+using System;
+using System.Collections;
+using System.Xml.Serialization;
+using Prisanor.RENNENEX.Common;
+using Prisanor.RENNENEX.DataAccess;
+
+namespace Prisanor.RENNENEX.Platform
+{
+	/// <summary>
+	/// One calendar of a company: the rules that decide where each period ends. Periods start at
+	/// 00:00:00.000 and end at 23:59:59.997, the last SQL Server datetime of a day, so the start of
+	/// a period is 3 ms after the end of the one before. Hourly and real-time statistics use days.
+	/// </summary>
+	public class Calendar : IDatabaseConsumer
+	{
+		public static readonly TimeSpan EndOfDay = new TimeSpan(0, 23, 59, 59, 997);
+
+		private DateTime m_calendarStart;
+		private DayOfWeek m_weekEndingDay;
+		private DateTime m_biWeeklyFirstEndingDate;
+		private int m_semiMonthlyDay1;
+		private int m_semiMonthlyDay2;
+		private int m_monthEndingDay;
+		private int m_yearEndingDay;
+		private int m_yearEndingMonth;
+		private IDataProvider _dataProvider;
+
+		public Calendar() {}
+
+		[XmlIgnore]
+		public IDataProvider myDataProvider { get { return _dataProvider; } set { _dataProvider = value; } }
+
+		public DateTime CalendarStart { get { return m_calendarStart; } }
+
+		public void Fill(DsCalendar.CalendarRow row)
+		{
+			m_calendarStart = row.CalendarStart;
+			m_weekEndingDay = (DayOfWeek)row.WeekEndingDay;
+			m_biWeeklyFirstEndingDate = row.BiWeeklyFirstEndingDate;
+			m_semiMonthlyDay1 = row.SemiMonthlyDay1;
+			m_semiMonthlyDay2 = row.SemiMonthlyDay2;
+			m_monthEndingDay = row.MonthEndingDay;
+			m_yearEndingDay = row.YearEndingDay;
+			m_yearEndingMonth = row.YearEndingMonth;
+		}
+
+		/// <summary>
+		/// End of the period of the given type that holds TargetDate.
+		/// </summary>
+		public DateTime ThisPeriodEndDate(DateTime TargetDate, Statistic.StatPeriodType PeriodType)
+		{
+			DateTime day = TargetDate.Date;
+			DateTime end;
+			switch (PeriodType)
+			{
+				case Statistic.StatPeriodType.Weekly:
+					end = day.AddDays(((int)m_weekEndingDay - (int)day.DayOfWeek + 7) % 7);
+					break;
+				case Statistic.StatPeriodType.BiWeekly:
+					// Bi-weekly periods end every 14 days counted from the first ending date.
+					int daysPast = ((day - m_biWeeklyFirstEndingDate.Date).Days % 14 + 14) % 14;
+					end = day.AddDays((14 - daysPast) % 14);
+					break;
+				case Statistic.StatPeriodType.SemiMonthly:
+					end = DayOfMonth(day.Year, day.Month, m_semiMonthlyDay1);
+					if (end < day)
+						end = DayOfMonth(day.Year, day.Month, m_semiMonthlyDay2);
+					if (end < day)
+						end = DayOfMonth(day.AddMonths(1).Year, day.AddMonths(1).Month, m_semiMonthlyDay1);
+					break;
+				case Statistic.StatPeriodType.Monthly:
+					end = DayOfMonth(day.Year, day.Month, m_monthEndingDay);
+					if (end < day)
+						end = DayOfMonth(day.AddMonths(1).Year, day.AddMonths(1).Month, m_monthEndingDay);
+					break;
+				case Statistic.StatPeriodType.Quarterly:
+					// Quarters end in the year's ending month and every third month before it.
+					DateTime month = new DateTime(day.Year, day.Month, 1);
+					while (true)
+					{
+						if (((month.Month - m_yearEndingMonth) % 3 + 3) % 3 == 0)
+						{
+							end = DayOfMonth(month.Year, month.Month, m_yearEndingDay);
+							if (end >= day)
+								break;
+						}
+						month = month.AddMonths(1);
+					}
+					break;
+				case Statistic.StatPeriodType.Yearly:
+					end = DayOfMonth(day.Year, m_yearEndingMonth, m_yearEndingDay);
+					if (end < day)
+						end = DayOfMonth(day.Year + 1, m_yearEndingMonth, m_yearEndingDay);
+					break;
+				default:
+					end = day;
+					break;
+			}
+			return end + EndOfDay;
+		}
+
+		/// <summary>
+		/// Start of the period of the given type that holds TargetDate: the first day whose period
+		/// ends where TargetDate's does.
+		/// </summary>
+		public DateTime ThisPeriodStartDate(DateTime TargetDate, Statistic.StatPeriodType PeriodType)
+		{
+			DateTime end = ThisPeriodEndDate(TargetDate, PeriodType);
+			DateTime start = end.Date;
+			while (ThisPeriodEndDate(start.AddDays(-1), PeriodType) == end)
+				start = start.AddDays(-1);
+			return start;
+		}
+
+		/// <summary>
+		/// A day of a month, moved back to the month's last day when the month is shorter.
+		/// </summary>
+		private static DateTime DayOfMonth(int year, int month, int day)
+		{
+			return new DateTime(year, month, Math.Min(day, DateTime.DaysInMonth(year, month)));
+		}
+	}
+
+	/// <summary>
+	/// The calendars of a company, each in force from its CalendarStart on.
+	/// </summary>
+	public class Calendars : CollectionBase, IDatabaseConsumer
+	{
+		private IDataProvider _dataProvider;
+
+		public Calendars() {}
+
+		[XmlIgnore]
+		public IDataProvider myDataProvider { get { return _dataProvider; } set { _dataProvider = value; } }
+
+		/// <summary>
+		/// Loads the company's calendars in the order they start.
+		/// </summary>
+		public void Load(User RequestingUser, Company parentCompany)
+		{
+			this.Clear();
+			if (this.myDataProvider == null)
+				this.myDataProvider = RequestingUser.myDataProvider;
+			DsCalendar ds = myDataProvider.CalendarGetListByCompanyID(RequestingUser.UserID, parentCompany.CompanyID);
+			foreach (DsCalendar.CalendarRow row in ds.Calendar.Select("", "CalendarStart"))
+			{
+				Calendar cal = new Calendar();
+				cal.myDataProvider = this.myDataProvider;
+				cal.Fill(row);
+				this.InnerList.Add(cal);
+			}
+		}
+
+		/// <summary>
+		/// The last calendar started on or before the date; the first one for earlier dates.
+		/// </summary>
+		private Calendar CalendarFor(DateTime TargetDate)
+		{
+			Calendar found = (Calendar)this.InnerList[0];
+			foreach (Calendar curr in this.InnerList)
+			{
+				if (curr.CalendarStart <= TargetDate)
+					found = curr;
+			}
+			return found;
+		}
+
+		public DateTime ThisPeriodStartDate(DateTime TargetDate, Statistic.StatPeriodType PeriodType)
+		{
+			return CalendarFor(TargetDate).ThisPeriodStartDate(TargetDate, PeriodType);
+		}
+
+		public DateTime ThisPeriodEndDate(DateTime TargetDate, Statistic.StatPeriodType PeriodType)
+		{
+			return CalendarFor(TargetDate).ThisPeriodEndDate(TargetDate, PeriodType);
+		}
+
+		/// <summary>
+		/// End of the period after the one that holds TargetDate.
+		/// </summary>
+		public DateTime NextPeriodEndDate(DateTime TargetDate, Statistic.StatPeriodType PeriodType)
+		{
+			DateTime nextStart = ThisPeriodEndDate(TargetDate, PeriodType).Date.AddDays(1);
+			return ThisPeriodEndDate(nextStart, PeriodType);
+		}
+
+		/// <summary>
+		/// End of the period before the one that holds TargetDate.
+		/// </summary>
+		public DateTime PreviousPeriodEndDate(DateTime TargetDate, Statistic.StatPeriodType PeriodType)
+		{
+			DateTime lastDayBefore = ThisPeriodStartDate(TargetDate, PeriodType).AddDays(-1);
+			return ThisPeriodEndDate(lastDayBefore, PeriodType);
+		}
+	}
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Xml;
+using Prisanor.RENNENEX.Common;
+
+namespace Prisanor.RENNENEX.Platform
+{
+	/// <summary>
+	/// One value of a statistic for one period, dated at the end of that period. A null
+	/// StatisticValue is a period without a value.
+	/// </summary>
+	public class Entry
+	{
+		private long m_statisticID;
+		private object m_statisticValue;
+		private DateTime m_entryDate;
+		private DateTime m_createDate;
+		private Statistic.StatPeriodType m_period;
+		private string m_note;
+		private string m_multipleUnit;
+		private string m_unit;
+
+		public Entry()
+		{
+			m_note = "";
+			m_multipleUnit = "";
+			m_unit = "";
+			m_createDate = DateTime.Now;
+		}
+
+		/// <summary>
+		/// A value made by the program rather than typed in. MultipleUnit and Unit are the unit texts
+		/// a regrouped value carries over; calculated values pass empty ones.
+		/// </summary>
+		public Entry(long StatisticID, object StatisticValue, DateTime EntryDate, Statistic.StatPeriodType Period, string MultipleUnit, string Unit)
+			: this()
+		{
+			m_statisticID = StatisticID;
+			m_statisticValue = StatisticValue;
+			m_entryDate = EntryDate;
+			m_period = Period;
+			m_multipleUnit = MultipleUnit;
+			m_unit = Unit;
+		}
+
+		public long StatisticID { get { return m_statisticID; } set { m_statisticID = value; } }
+		public object StatisticValue { get { return m_statisticValue; } }
+		public DateTime EntryDate { get { return m_entryDate; } set { m_entryDate = value; } }
+		public Statistic.StatPeriodType Period { get { return m_period; } set { m_period = value; } }
+		public DateTime CreateDate { get { return m_createDate; } }
+		public string Note { get { return m_note; } }
+
+		public void Fill(dsEntry.EntryRow row)
+		{
+			m_statisticID = row.StatisticID;
+			m_entryDate = row.EntryDate;
+			m_createDate = row.CreateDate;
+			m_period = (Statistic.StatPeriodType)row.Period;
+			m_statisticValue = row.IsEntryValueNull() ? null : (object)row.EntryValue;
+			m_note = row.IsNoteNull() ? "" : row.Note;
+		}
+
+		/// <summary>
+		/// Writes the entry as a Value row of the value-entry sheet: date as yyyyMMdd, value (empty
+		/// when there is none) and note.
+		/// </summary>
+		public void ToXML(XmlTextWriter xmlTool)
+		{
+			xmlTool.WriteStartElement("Value");
+			xmlTool.WriteAttributeString("x", m_entryDate.ToString("yyyyMMdd"));
+			xmlTool.WriteAttributeString("y", m_statisticValue == null ? "" : m_statisticValue.ToString());
+			xmlTool.WriteAttributeString("note", m_note);
+			xmlTool.WriteEndElement();
+		}
+	}
+}
