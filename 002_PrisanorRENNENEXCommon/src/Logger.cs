@@ -24,6 +24,17 @@ namespace Prisanor.RENNENEX.Common
     }
 
     /// <summary>
+    /// Priorities passed to Logger.Log as the level; Error is level 4, the level errors are logged at.
+    /// </summary>
+    public class LogPriority
+    {
+        public enum Priority
+        {
+            Error = 4
+        }
+    }
+
+    /// <summary>
     /// Writes the errors caught by the data provider and the business objects to the Application
     /// event log under the source "Prisanor RENNENEX".
     /// </summary>

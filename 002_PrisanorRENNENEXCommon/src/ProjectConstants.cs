@@ -16,6 +16,11 @@ namespace Prisanor.RENNENEX.Common
         // The unset DateTime; StatisticSet sends only dates after it.
         public static readonly DateTime MINIMUM_DATE = DateTime.MinValue;
 
+        //---- Values ----
+        // The largest magnitude a calculated value may have: the top of the graph scale's
+        // NiceRoundNumbers table. A larger result is treated as no value.
+        public const decimal SCALEMAX = 100000000000000000000M;
+
         //---- Roles ----
         // Sent to the database as the raw value. Account_Admin is 2, the AccountRoleID the
         // database manager looks for when it checks for an account administrator; the others

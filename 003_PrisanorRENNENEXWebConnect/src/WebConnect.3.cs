@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Xml.Schema;
@@ -336,7 +335,7 @@ namespace Prisanor.RENNENEX.WebConnect
             string tmpWarn = "";
             string postdatatopass = "";
 
-            if (stat.GraphType != Statistic.StatGraphType.Combo) return returnresult;
+            if (stat.GraphType != Statistic.StatGraphType.Combination) return returnresult;
 
             try
             {
@@ -800,8 +799,8 @@ namespace Prisanor.RENNENEX.WebConnect
                             // of its date. An entry stamped earlier in the day is deleted, moved
                             // to its date plus ENDOFDAY_TIME and saved again before being sent.
                             // The stored record and the uploaded one therefore carry the same
-                            // date. One-time statistics keep their exact timestamp.
-                            if (stat.Period != Statistic.StatPeriodType.OneTime)
+                            // date. Real-time statistics keep their exact timestamp.
+                            if (stat.Period != Statistic.StatPeriodType.RealTime)
                             {
                                 // The check is true for any time before 23:59. For example, 14:30
                                 // is moved, while 23:59 is left alone.

@@ -3,7 +3,6 @@ namespace Prisanor.RENNENEX.WebConnect
 	using System;
 	using System.Globalization;
 	using System.Text;
-	using Prisanor.Platform.Util;
 	using Prisanor.RENNENEX.Platform;
 	using Prisanor.RENNENEX.WebConnect.PrisanorAppsServer;
 	using System.Collections.Generic;

@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Web.Services;
 using Microsoft.Win32;
 using Prisanor.RENNENEX.Platform;
-using Prisanor.RENNENEX.Platform.Statistic;
+using static Prisanor.RENNENEX.Platform.Statistic;
 
 namespace Prisanor.RENNENEX.WebConnect
 {

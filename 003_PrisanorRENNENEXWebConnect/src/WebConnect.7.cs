@@ -458,6 +458,67 @@ namespace Prisanor.RENNENEX.WebConnect
         }
 
         /// <summary>
+        /// Fetches the server's user list for the account, keyed as UpdateUser sends them (UCID,
+        /// UWID, UD), with the same record rules as the company list.
+        /// </summary>
+        public SyncUsers RequestUserList() {
+            SyncUsers ret = new SyncUsers();
+            string RequestResult = "";
+            string text = "";
+            string command = "UserList";
+            try
+            {
+                if (localaccount.WebAccountID > 0)
+                {
+                    text = "ACT‡‡REQ§§CMD‡‡" + command +
+                            "§§AU‡‡" + Convert.ToBase64String(Encoding.Unicode.GetBytes(localaccount.WebUploadPassword)) +
+                            "§§AWID‡‡" + localaccount.WebAccountID.ToString() +
+                            "©©";
+
+                    RequestResult = WebService.RequestCommand(text);
+                    if (RequestResult.StartsWith("ERROR:")) throw new Exception(RequestResult);
+
+                    string[] GrabWebUsers = RequestResult.Split(split0, StringSplitOptions.RemoveEmptyEntries);
+                    foreach (string UserRecord in GrabWebUsers)
+                    {
+                        long remoteId = 0;
+                        long remoteWebId = 0;
+                        DateTime LDate = new DateTime();
+                        string[] AllValues = UserRecord.Split(split1, StringSplitOptions.RemoveEmptyEntries);
+                        foreach (string KeyValue in AllValues)
+                        {
+                            string[] FKV = KeyValue.Split(splitvalues, StringSplitOptions.RemoveEmptyEntries);
+                            if (FKV.Length > 1)
+                            {
+                                switch (FKV[0])
+                                {
+                                    case "UCID":
+                                        long.TryParse(FKV[1], out remoteId);
+                                        break;
+                                    case "UWID":
+                                        long.TryParse(FKV[1], out remoteWebId);
+                                        break;
+                                    case "UD":
+                                        DateTime.TryParse(FKV[1], serverProvider, DateTimeStyles.NoCurrentDateDefault, out LDate);
+                                        break;
+                                }
+                            }
+                        }
+                        if (remoteId > 0 && remoteWebId > 0)
+                            ret.Add(new SyncUser(remoteId, remoteWebId, LDate));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                this.totalErrorCount++;
+                this.errorText += command + ": " + ex.Message + "\r\n";
+                throw ex;
+            }
+            return ret;
+        }
+
+        /// <summary>
         /// Fetches the employees of one company by its web id. The same record rules as the company
         /// list apply. Unlike the other lists, a failure here is rethrown without being added to
         /// totalErrorCount or errorText.

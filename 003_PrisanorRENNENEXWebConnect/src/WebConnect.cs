@@ -55,6 +55,12 @@ namespace Prisanor.RENNENEX.WebConnect
         private static System.Globalization.CultureInfo serverCulture = System.Globalization.CultureInfo.InvariantCulture;
         private static IFormatProvider serverProvider = serverCulture.NumberFormat;
 
+        /// <summary>
+        /// Receives the progress of a sync: a message key (see showmessage) and up to two
+        /// arguments.
+        /// </summary>
+        public delegate void CallbackDelegate(string message, string arg1, string arg2);
+
         public WebConnect.CallbackDelegate callback = null;
 
         private bool mConnected = false;

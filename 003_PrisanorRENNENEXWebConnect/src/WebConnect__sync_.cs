@@ -77,7 +77,7 @@ namespace Prisanor.RENNENEX.WebConnect
                     {
 						// Combination statistics are left to SyncCombinationStatistics. This pass
 						// covers every other graph type.
-						if ((localstat.GraphType != Prisanor.RENNENEX.Platform.Statistic.StatGraphType.Combinations))
+						if ((localstat.GraphType != Prisanor.RENNENEX.Platform.Statistic.StatGraphType.Combination))
 						{
 							if ((localstat.EnableWebAccess && localstat.IsActive))
 							{
@@ -217,7 +217,7 @@ namespace Prisanor.RENNENEX.WebConnect
 					{
 						// Only combination statistics are handled here. They also need
 						// UpdateStatisticCombo after the base UpdateStatistic.
-						if ((localstat.GraphType == Prisanor.RENNENEX.Platform.Statistic.StatGraphType.Combinations))
+						if ((localstat.GraphType == Prisanor.RENNENEX.Platform.Statistic.StatGraphType.Combination))
 						{
 							if ((localstat.EnableWebAccess && localstat.IsActive))
 							{
@@ -394,7 +394,7 @@ namespace Prisanor.RENNENEX.WebConnect
                             // Quotas are sent for web-enabled statistics that are not
                             // combinations. Unlike values and scales, IsActive and a positive web
                             // ID are not checked here.
-                            if (localstat.EnableWebAccess && (localstat.GraphType != Statistic.StatGraphType.Combinations))
+                            if (localstat.EnableWebAccess && (localstat.GraphType != Statistic.StatGraphType.Combination))
                             {
 								bool isnewlyenabled = false;
 								if (newlyEnabledStats.FindByID(localstat.StatisticID) != null) isnewlyenabled = true;

@@ -2248,11 +2248,12 @@ CREATE PROCEDURE dbo.SystemUserSignIn @LogID int OUTPUT, @AccountName nvarchar(5
 	@UserName nvarchar(50) = NULL, @Passphrase nvarchar(50) = NULL, @Software nvarchar(50) = NULL,
 	@WindowsUser nvarchar(100) = NULL, @WebSessionID nvarchar(100) = NULL, @Computer nvarchar(50) = NULL,
 	@IPAddress nvarchar(50) = NULL AS
--- @LogID is 0 unless the account and user are the system ones and the passphrase matches.
+-- @LogID is 0 unless the account and user are the active system ones (role 1). The system user
+-- is made without a password (CreateMBSSystemUser), so the services' passphrase is not compared.
 SET @LogID = 0
 DECLARE @UserID int
 SELECT @UserID = u.UserID FROM [User] u JOIN Account a ON a.AccountID = u.AccountID
-WHERE a.AccountName = @AccountName AND u.UserName = @UserName AND u.Pwd = @Passphrase AND u.IsActive = 1
+WHERE a.AccountName = @AccountName AND u.UserName = @UserName AND u.IsActive = 1
 	AND a.IsActive = 1 AND u.AccountRoleID = 1
 IF @UserID IS NULL RETURN
 INSERT SiteLog (UserID, AccountName, UserName, Software, WindowsUser, WebSessionID, Computer, IPAddress)

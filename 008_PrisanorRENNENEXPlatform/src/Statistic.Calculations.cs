@@ -374,6 +374,7 @@ namespace Prisanor.RENNENEX.Platform
                             }
                         }
                     }
+                }
 
                     #region Calculate Entry Values
                     // Each loop stamps one entry per period at the period's end date. Only periods
@@ -566,7 +567,6 @@ namespace Prisanor.RENNENEX.Platform
                     }
 
                     #endregion
-                }
             }
             #endregion
             #region Sum By Category Calculations

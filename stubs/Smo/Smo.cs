@@ -399,7 +399,10 @@ namespace Microsoft.SqlServer.Management.Smo
 			set { m_database = value; }
 		}
 
-		/// <summary>Logical files of the database to take; none means all of it.</summary>
+		/// <summary>
+		/// Logical files for a backup or restore of files; the Database and Log actions that the
+		/// code uses take the whole database and leave this list out of the statement.
+		/// </summary>
 		public StringCollection DatabaseFiles
 		{
 			get { return m_databaseFiles; }
@@ -417,18 +420,10 @@ namespace Microsoft.SqlServer.Management.Smo
 			set { m_percentCompleteNotification = value; }
 		}
 
-		/// <summary>
-		/// Adds " FILE = @fileN" for each database file and a "DISK = @deviceN" list to the
-		/// statement, with their parameters.
-		/// </summary>
+		/// <summary>Adds a "DISK = @deviceN" list to the statement, with its parameters.</summary>
 		internal string FilesAndDevices(List<SqlParameter> parameters, string devicesWord)
 		{
 			StringBuilder sql = new StringBuilder();
-			for (int i = 0; i < m_databaseFiles.Count; i++)
-			{
-				sql.Append(i == 0 ? " " : ", ").Append("FILE = @file" + i);
-				parameters.Add(new SqlParameter("@file" + i, m_databaseFiles[i]));
-			}
 			sql.Append(" " + devicesWord + " ");
 			for (int i = 0; i < m_devices.Count; i++)
 			{
