@@ -19,6 +19,19 @@ namespace Prisanor.RENNENEX.Common
         }
 
         /// <summary>
+        /// The message of the exception followed by those of its inner exceptions, one a line.
+        /// </summary>
+        public static string ExceptionToString(Exception ex)
+        {
+            string errmsg = ex.Message;
+            if (ex.InnerException != null)
+            {
+                errmsg += "\r\n" + ExceptionToString(ex.InnerException);
+            }
+            return errmsg;
+        }
+
+        /// <summary>
         /// True for the four arithmetic operators of an equation: + - * /.
         /// </summary>
         public static bool IsOperator(string value)

@@ -732,9 +732,9 @@ namespace Prisanor.RENNENEX.WebConnect
 								quota.EndingDate		= enddate;
 								quota.LastUpdateDate	= lastupdate;
 								if (thevalue == null)
-									quota.QuotaValue		= null;
+									quota.Value		= -9999999m;
 								else
-									quota.QuotaValue		= thevalue;
+									quota.Value		= (decimal)thevalue;
 								quota.SaveForSync(RequestingUser);
 								quotas.Add(quota);
 							}

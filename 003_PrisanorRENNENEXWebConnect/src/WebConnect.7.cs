@@ -797,5 +797,85 @@ namespace Prisanor.RENNENEX.WebConnect
             return ret;
         }
 
+        /// <summary>
+        /// Fetches who holds which post in one company, keyed as UpdatePost sends them (PCID, ECID,
+        /// ASSIGN, REMOVE, UD). A record needs a post id and an employee id above 0; the employee is
+        /// the local one with that id (an empty Employee when it is not loaded here).
+        /// </summary>
+        public Platform.PostedEmployees RequestPostedEmployeesList(SyncCompany company) {
+            Platform.PostedEmployees ret = new Platform.PostedEmployees();
+            string RequestResult = "";
+            string text = "";
+            string command = "PostedEmployeeList";
+            try
+            {
+                if (localaccount.WebAccountID > 0)
+                {
+                    text = "ACT‡‡REQ§§CMD‡‡" + command +
+                            "§§AU‡‡" + Convert.ToBase64String(Encoding.Unicode.GetBytes(localaccount.WebUploadPassword)) +
+                            "§§AWID‡‡" + localaccount.WebAccountID.ToString() +
+                            "©©CWID‡‡" + company.CompanyWebID.ToString();
+
+                    RequestResult = WebService.RequestCommand(text);
+                    if (RequestResult.StartsWith("ERROR:")) throw new Exception(RequestResult);
+
+                    Company localcomp = localcompanies.Find(company.CompanyID);
+                    string[] GrabWebPEs = RequestResult.Split(split0, StringSplitOptions.RemoveEmptyEntries);
+                    foreach (string PERecord in GrabWebPEs)
+                    {
+                        PostedEmployee SPE = new PostedEmployee();
+                        long remotePostId = 0;
+                        long remoteEmpId = 0;
+                        DateTime ADate = new DateTime();
+                        DateTime RDate = new DateTime();
+                        DateTime LDate = new DateTime();
+                        string[] AllValues = PERecord.Split(split1, StringSplitOptions.RemoveEmptyEntries);
+                        foreach (string KeyValue in AllValues)
+                        {
+                            string[] FKV = KeyValue.Split(splitvalues, StringSplitOptions.RemoveEmptyEntries);
+                            if (FKV.Length > 1)
+                            {
+                                switch (FKV[0])
+                                {
+                                    case "PCID":
+                                        long.TryParse(FKV[1], out remotePostId);
+                                        break;
+                                    case "ECID":
+                                        long.TryParse(FKV[1], out remoteEmpId);
+                                        break;
+                                    case "ASSIGN":
+                                        DateTime.TryParse(FKV[1], serverProvider, DateTimeStyles.NoCurrentDateDefault, out ADate);
+                                        break;
+                                    case "REMOVE":
+                                        DateTime.TryParse(FKV[1], serverProvider, DateTimeStyles.NoCurrentDateDefault, out RDate);
+                                        break;
+                                    case "UD":
+                                        DateTime.TryParse(FKV[1], serverProvider, DateTimeStyles.NoCurrentDateDefault, out LDate);
+                                        break;
+                                }
+                            }
+                        }
+                        if (remotePostId > 0 && remoteEmpId > 0)
+                        {
+                            SPE.PostID = remotePostId;
+                            SPE.Employee = (localcomp == null) ? null : localcomp.EmployeesAll.Find(remoteEmpId);
+                            if (SPE.Employee == null) SPE.Employee = new Employee();
+                            SPE.DateAssigned = ADate;
+                            SPE.DateRemoved = RDate;
+                            SPE.LastUpdateDate = LDate;
+                            ret.Add(SPE);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                this.totalErrorCount++;
+                this.errorText += command + ": " + ex.Message + "\r\n";
+                throw ex;
+            }
+            return ret;
+        }
+
     }
 }

@@ -37,7 +37,7 @@ namespace Prisanor.RENNENEX.WebConnect
 
         private const int uploadsizelimit = 30000;
 
-        private static int ServiceTimeout;
+        private static int ServiceTimeout = 100000;
 
         private int companyLimitCount = 10;
 
@@ -109,8 +109,7 @@ namespace Prisanor.RENNENEX.WebConnect
                     WebService.Proxy = System.Net.WebRequest.DefaultWebProxy;
 
                     WebService.UserAgent = UserAgent;
-                    // ServiceTimeout is a static field that is never assigned here, so it holds 0
-                    // unless set elsewhere.
+                    // ServiceTimeout is 100 seconds, the proxy's own default.
                     WebService.Timeout = ServiceTimeout;
 
                     // Discover is the probe that proves the server answers; mConnected turns true

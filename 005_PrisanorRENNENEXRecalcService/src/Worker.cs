@@ -10,6 +10,7 @@ using Prisanor.RENNENEX.DataAccess;
 using Prisanor.RENNENEX.WebConnect;
 using System.IO;
 using System.Xml;
+using EventLog = System.Diagnostics.EventLog;
 
 namespace Prisanor.RENNENEX.RecalcService
 {

@@ -21,6 +21,10 @@ namespace Prisanor.RENNENEX.Platform
 		private bool m_isOpen;
 		private DateTime m_closeDate;
 		private Company m_parentCompany;
+		private long m_battlePlanWebID;
+		private DateTime m_lastUpdateDate;
+		private Employee m_parentEmployee;
+		private Post m_parentPost;
 		private IDataProvider _dataProvider;
 
 		public BattlePlan()
@@ -36,9 +40,29 @@ namespace Prisanor.RENNENEX.Platform
 		[XmlIgnore]
 		public IDataProvider myDataProvider { get { return _dataProvider; } set { _dataProvider = value; } }
 
-		public long BattlePlanID { get { return m_battlePlanID; } }
-		public string Name { get { return m_name; } }
-		public DateTime WrittenDate { get { return m_writtenDate; } }
+		public long BattlePlanID { get { return m_battlePlanID; } set { m_battlePlanID = value; } }
+		public string Name { get { return m_name; } set { m_name = value; } }
+		public DateTime WrittenDate { get { return m_writtenDate; } set { m_writtenDate = value; } }
+		public DateTime EndingDate { get { return m_endingDate; } set { m_endingDate = value; } }
+		public Statistic.StatPeriodType Period { get { return m_period; } }
+		public string Targets { get { return m_targets; } set { m_targets = value; } }
+		public long BattlePlanWebID { get { return m_battlePlanWebID; } set { m_battlePlanWebID = value; } }
+		public DateTime LastUpdateDate { get { return m_lastUpdateDate; } set { m_lastUpdateDate = value; } }
+
+		/// <summary>
+		/// The employee the plan is written for; none (null) leaves the plan without one.
+		/// </summary>
+		public Employee ParentEmployee
+		{
+			get { return m_parentEmployee; }
+			set { m_parentEmployee = value; m_employeeID = value == null ? 0 : value.EmployeeID; }
+		}
+
+		public Post ParentPost
+		{
+			get { return m_parentPost; }
+			set { m_parentPost = value; m_postID = value == null ? 0 : value.PostID; }
+		}
 
 		/// <summary>
 		/// Fills the plan from its row; the plan belongs to parentCompany.
@@ -56,6 +80,10 @@ namespace Prisanor.RENNENEX.Platform
 			m_isOpen = row.IsOpen;
 			m_closeDate = row.IsCloseDateNull() ? ProjectConstants.SQL_SERVER_MAXIMUM_DATE : row.CloseDate;
 			m_parentCompany = parentCompany;
+			m_battlePlanWebID = row.IsBattlePlanWebIDNull() ? 0 : row.BattlePlanWebID;
+			m_lastUpdateDate = row.IsLastUpdateDateNull() ? DateTime.MinValue : row.LastUpdateDate;
+			m_parentEmployee = parentCompany == null ? null : parentCompany.EmployeesAll.Find(m_employeeID);
+			m_parentPost = parentCompany == null ? null : parentCompany.PostsAll.Find(m_postID);
 		}
 
 		/// <summary>
@@ -67,6 +95,33 @@ namespace Prisanor.RENNENEX.Platform
 				this.myDataProvider = RequestingUser.myDataProvider;
 			m_battlePlanID = myDataProvider.BattlePlanSet(RequestingUser.UserID, m_battlePlanID, m_employeeID, m_postID, m_name,
 				m_writtenDate, m_endingDate, (short)m_period, m_targets, m_isOpen, m_closeDate);
+		}
+
+		/// <summary>
+		/// Writes the plan as the web copy has it, keeping its web ID and last update date; a plan
+		/// without a local ID gets a new one.
+		/// </summary>
+		public void SaveForSync(User RequestingUser)
+		{
+			if (this.myDataProvider == null)
+				this.myDataProvider = RequestingUser.myDataProvider;
+			m_battlePlanID = myDataProvider.BattlePlanSetForSync(RequestingUser.UserID, m_battlePlanID, m_employeeID, m_postID, m_name,
+				m_writtenDate, m_endingDate, (short)m_period, m_targets, m_lastUpdateDate, m_battlePlanWebID);
+		}
+
+		public int SetBattlePlanWebID(User RequestingUser, long WebID)
+		{
+			if (this.myDataProvider == null)
+				this.myDataProvider = RequestingUser.myDataProvider;
+			m_battlePlanWebID = WebID;
+			return myDataProvider.SetBattlePlanWebID(RequestingUser.UserID, m_battlePlanID, WebID);
+		}
+
+		public void SetIsSyncedFlag(User RequestingUser, bool issynced)
+		{
+			if (this.myDataProvider == null)
+				this.myDataProvider = RequestingUser.myDataProvider;
+			myDataProvider.SetBattlePlanIsSyncedFlag(RequestingUser.UserID, m_battlePlanID, issynced);
 		}
 
 		public void Delete(User RequestingUser)

@@ -23,6 +23,28 @@ namespace Prisanor.RENNENEX.Platform
 		private int m_monthEndingDay;
 		private int m_yearEndingDay;
 		private int m_yearEndingMonth;
+		private int m_daysOpen;
+		// The first and last period bounds the calendar was set up with, as the database keeps them.
+		private DateTime m_calendarEnd;
+		private DateTime m_firstWeekStart;
+		private DateTime m_firstWeekEnd;
+		private DateTime m_lastWeekEnd;
+		private DateTime m_firstBiWeekStart;
+		private DateTime m_firstBiWeekEnd;
+		private DateTime m_lastBiWeekEnd;
+		private DateTime m_firstSemiMonthStart;
+		private DateTime m_firstSemiMonthEnd;
+		private DateTime m_lastSemiMonthEnd;
+		private DateTime m_firstMonthStart;
+		private DateTime m_firstMonthEnd;
+		private DateTime m_lastMonthEnd;
+		private DateTime m_firstQuarterStart;
+		private DateTime m_firstQuarterEnd;
+		private DateTime m_lastQuarterEnd;
+		private DateTime m_firstYearStart;
+		private DateTime m_firstYearEnd;
+		private DateTime m_lastYearEnd;
+		private DateTime m_lastUpdateDate;
 		private IDataProvider _dataProvider;
 
 		public Calendar() {}
@@ -31,6 +53,34 @@ namespace Prisanor.RENNENEX.Platform
 		public IDataProvider myDataProvider { get { return _dataProvider; } set { _dataProvider = value; } }
 
 		public DateTime CalendarStart { get { return m_calendarStart; } }
+		public int DaysOpen { get { return m_daysOpen; } }
+		public DayOfWeek WeekEndingDay { get { return m_weekEndingDay; } }
+		public DateTime BiWeeklyFirstEndingDate { get { return m_biWeeklyFirstEndingDate; } }
+		public int SemiMonthlyDay1 { get { return m_semiMonthlyDay1; } }
+		public int SemiMonthlyDay2 { get { return m_semiMonthlyDay2; } }
+		public int MonthEndingDay { get { return m_monthEndingDay; } }
+		public int YearEndingMonth { get { return m_yearEndingMonth; } }
+		public int YearEndingDay { get { return m_yearEndingDay; } }
+		public DateTime CalendarEnd { get { return m_calendarEnd; } }
+		public DateTime FirstWeekStart { get { return m_firstWeekStart; } }
+		public DateTime FirstWeekEnd { get { return m_firstWeekEnd; } }
+		public DateTime LastWeekEnd { get { return m_lastWeekEnd; } }
+		public DateTime FirstBiWeekStart { get { return m_firstBiWeekStart; } }
+		public DateTime FirstBiWeekEnd { get { return m_firstBiWeekEnd; } }
+		public DateTime LastBiWeekEnd { get { return m_lastBiWeekEnd; } }
+		public DateTime FirstSemiMonthStart { get { return m_firstSemiMonthStart; } }
+		public DateTime FirstSemiMonthEnd { get { return m_firstSemiMonthEnd; } }
+		public DateTime LastSemiMonthEnd { get { return m_lastSemiMonthEnd; } }
+		public DateTime FirstMonthStart { get { return m_firstMonthStart; } }
+		public DateTime FirstMonthEnd { get { return m_firstMonthEnd; } }
+		public DateTime LastMonthEnd { get { return m_lastMonthEnd; } }
+		public DateTime FirstQuarterStart { get { return m_firstQuarterStart; } }
+		public DateTime FirstQuarterEnd { get { return m_firstQuarterEnd; } }
+		public DateTime LastQuarterEnd { get { return m_lastQuarterEnd; } }
+		public DateTime FirstYearStart { get { return m_firstYearStart; } }
+		public DateTime FirstYearEnd { get { return m_firstYearEnd; } }
+		public DateTime LastYearEnd { get { return m_lastYearEnd; } }
+		public DateTime LastUpdateDate { get { return m_lastUpdateDate; } }
 
 		public void Fill(DsCalendar.CalendarRow row)
 		{
@@ -42,6 +92,27 @@ namespace Prisanor.RENNENEX.Platform
 			m_monthEndingDay = row.MonthEndingDay;
 			m_yearEndingDay = row.YearEndingDay;
 			m_yearEndingMonth = row.YearEndingMonth;
+			m_daysOpen = row.IsDaysOpenNull() ? 0 : row.DaysOpen;
+			m_calendarEnd = row.IsCalendarEndNull() ? DateTime.MinValue : row.CalendarEnd;
+			m_firstWeekStart = row.IsFirstWeekStartNull() ? DateTime.MinValue : row.FirstWeekStart;
+			m_firstWeekEnd = row.IsFirstWeekEndNull() ? DateTime.MinValue : row.FirstWeekEnd;
+			m_lastWeekEnd = row.IsLastWeekEndNull() ? DateTime.MinValue : row.LastWeekEnd;
+			m_firstBiWeekStart = row.IsFirstBiWeekStartNull() ? DateTime.MinValue : row.FirstBiWeekStart;
+			m_firstBiWeekEnd = row.IsFirstBiWeekEndNull() ? DateTime.MinValue : row.FirstBiWeekEnd;
+			m_lastBiWeekEnd = row.IsLastBiWeekEndNull() ? DateTime.MinValue : row.LastBiWeekEnd;
+			m_firstSemiMonthStart = row.IsFirstSemiMonthStartNull() ? DateTime.MinValue : row.FirstSemiMonthStart;
+			m_firstSemiMonthEnd = row.IsFirstSemiMonthEndNull() ? DateTime.MinValue : row.FirstSemiMonthEnd;
+			m_lastSemiMonthEnd = row.IsLastSemiMonthEndNull() ? DateTime.MinValue : row.LastSemiMonthEnd;
+			m_firstMonthStart = row.IsFirstMonthStartNull() ? DateTime.MinValue : row.FirstMonthStart;
+			m_firstMonthEnd = row.IsFirstMonthEndNull() ? DateTime.MinValue : row.FirstMonthEnd;
+			m_lastMonthEnd = row.IsLastMonthEndNull() ? DateTime.MinValue : row.LastMonthEnd;
+			m_firstQuarterStart = row.IsFirstQuarterStartNull() ? DateTime.MinValue : row.FirstQuarterStart;
+			m_firstQuarterEnd = row.IsFirstQuarterEndNull() ? DateTime.MinValue : row.FirstQuarterEnd;
+			m_lastQuarterEnd = row.IsLastQuarterEndNull() ? DateTime.MinValue : row.LastQuarterEnd;
+			m_firstYearStart = row.IsFirstYearStartNull() ? DateTime.MinValue : row.FirstYearStart;
+			m_firstYearEnd = row.IsFirstYearEndNull() ? DateTime.MinValue : row.FirstYearEnd;
+			m_lastYearEnd = row.IsLastYearEndNull() ? DateTime.MinValue : row.LastYearEnd;
+			m_lastUpdateDate = row.IsLastUpdateDateNull() ? DateTime.MinValue : row.LastUpdateDate;
 		}
 
 		/// <summary>

@@ -21,6 +21,29 @@ namespace Prisanor.RENNENEX.Platform
 
 		public Statistic ParentStatistic { get { return m_parentStatistic; } set { m_parentStatistic = value; } }
 
+		public void Add(ConditionWriteup cond)
+		{
+			this.InnerList.Add(cond);
+		}
+
+		/// <summary>
+		/// Loads the company's write-ups not yet sent to the web.
+		/// </summary>
+		public void LoadNotSynced(User RequestingUser, Company parentCompany)
+		{
+			this.Clear();
+			if (this.myDataProvider == null)
+				this.myDataProvider = RequestingUser.myDataProvider;
+			dsCondition ds = myDataProvider.ConditionsLoadForSyncByCompany(RequestingUser.UserID, parentCompany.CompanyID);
+			foreach (dsCondition.ConditionWriteupRow row in ds.ConditionWriteup)
+			{
+				ConditionWriteup cond = new ConditionWriteup();
+				cond.myDataProvider = this.myDataProvider;
+				cond.Fill(row, parentCompany);
+				this.Add(cond);
+			}
+		}
+
 		/// <summary>
 		/// Reads the parent statistic's write-ups, open and closed, and writes them as one
 		/// ConditionWriteupHistory element with a ConditionWriteup child each. Dates are yyyyMMdd.

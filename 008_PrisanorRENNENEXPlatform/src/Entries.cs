@@ -97,6 +97,17 @@ namespace Prisanor.RENNENEX.Platform
 				LoadByDateRange(RequestingUser, m_parentStatistic, StartDate, EndDate);
 		}
 
+		/// <summary>
+		/// Loads the entries of the account's statistics not yet sent to the web.
+		/// </summary>
+		public void GetEntriesGetNotSynced(User RequestingUser, long AccountID)
+		{
+			this.Clear();
+			if (this.myDataProvider == null)
+				this.myDataProvider = RequestingUser.myDataProvider;
+			Fill(myDataProvider.EntriesGetNotSynced(RequestingUser.UserID, AccountID));
+		}
+
 		private void Fill(dsEntry ds)
 		{
 			foreach (dsEntry.EntryRow row in ds.Entry)

@@ -1,3 +1,4 @@
+using System;
 using System.Xml.Serialization;
 using Prisanor.RENNENEX.Common;
 using Prisanor.RENNENEX.DataAccess;
@@ -12,11 +13,21 @@ namespace Prisanor.RENNENEX.Platform
 		private long m_postID;
 		private string m_title;
 		private Company m_parentCompany;
+		private long m_seniorPostID;
+		private bool m_isActive;
+		private string m_products = "";
+		private long m_postWebID;
+		private bool m_isSynced;
+		private DateTime m_lastUpdateDate;
+		private Posts m_juniorPosts;
+		private PostedEmployees m_postedEmployees;
 		private IDataProvider _dataProvider;
 
 		public Post()
 		{
 			m_title = "";
+			m_juniorPosts = new Posts();
+			m_postedEmployees = new PostedEmployees();
 		}
 
 		[XmlIgnore]
@@ -25,6 +36,35 @@ namespace Prisanor.RENNENEX.Platform
 		public long PostID { get { return m_postID; } }
 		public string Title { get { return m_title; } }
 		public Company ParentCompany { get { return m_parentCompany; } }
+		public long SeniorPostID { get { return m_seniorPostID; } }
+		public bool IsActive { get { return m_isActive; } }
+		public string Products { get { return m_products; } }
+		public long PostWebID { get { return m_postWebID; } }
+		public bool IsSynced { get { return m_isSynced; } }
+		public DateTime LastUpdateDate { get { return m_lastUpdateDate; } }
+
+		/// <summary>
+		/// The posts directly under this one, filled by Posts.GetByHierarchy.
+		/// </summary>
+		public Posts JuniorPosts { get { return m_juniorPosts; } }
+
+		/// <summary>
+		/// The employees the post has held, filled by PostedEmployees.GetByPost.
+		/// </summary>
+		public PostedEmployees PostedEmployees { get { return m_postedEmployees; } }
+
+		public void Fill(dsEmployee.PostRow row, Company parentCompany)
+		{
+			m_postID = row.PostID;
+			m_title = Account.Text(row, "Title");
+			m_seniorPostID = row.IsSeniorPostIDNull() ? 0 : row.SeniorPostID;
+			m_isActive = !row.IsIsActiveNull() && row.IsActive;
+			m_products = Account.Text(row, "Products");
+			m_postWebID = row.IsPostWebIDNull() ? 0 : row.PostWebID;
+			m_isSynced = !row.IsIsSyncedNull() && row.IsSynced;
+			m_lastUpdateDate = row.IsLastUpdateDateNull() ? DateTime.MinValue : row.LastUpdateDate;
+			m_parentCompany = parentCompany;
+		}
 
 		/// <summary>
 		/// Loads the post with the given ID; it belongs to parentCompany.
@@ -35,11 +75,23 @@ namespace Prisanor.RENNENEX.Platform
 				this.myDataProvider = RequestingUser.myDataProvider;
 			dsEmployee ds = myDataProvider.PostGet(RequestingUser.UserID, PostID);
 			if (ds.Post.Count > 0)
-			{
-				m_postID = ds.Post[0].PostID;
-				m_title = ds.Post[0].Title;
-				m_parentCompany = parentCompany;
-			}
+				Fill(ds.Post[0], parentCompany);
+		}
+
+		public int SetPostWebID(User RequestingUser, long WebID)
+		{
+			if (this.myDataProvider == null)
+				this.myDataProvider = RequestingUser.myDataProvider;
+			m_postWebID = WebID;
+			return myDataProvider.SetPostWebID(RequestingUser.UserID, m_postID, WebID);
+		}
+
+		public void SetIsSyncedFlag(User RequestingUser, bool issynced)
+		{
+			if (this.myDataProvider == null)
+				this.myDataProvider = RequestingUser.myDataProvider;
+			m_isSynced = issynced;
+			myDataProvider.SetPostIsSyncedFlag(RequestingUser.UserID, m_postID, issynced);
 		}
 	}
 }

@@ -29,14 +29,17 @@ namespace Prisanor.RENNENEX.Platform
 			Yearly,
 			RealTime = 99,
 			AllButRealtime = 100,
-			All = 101
+			All = 101,
+			NoPeriod
 		}
 		public enum StatGraphType
 		{
 			Standard,
 			Equation,
 			Combination,
-			SumByCategory
+			SumByCategory,
+			AreaUnFilled,
+			Bar
 		}
 		public enum StatCombinationGraphType
 		{

@@ -175,6 +175,12 @@ namespace Prisanor.RENNENEX.Platform
 		public bool IsPrivate { get { return m_isPrivate; } }
 		public bool IsActive { get { return m_isActive; } }
 		public bool EnableWebAccess { get { return m_enableWebAccess; } }
+		public long StatisticWebID { get { return m_statisticWebID; } }
+		public bool IsSynced { get { return m_isSynced; } }
+		public DateTime LastUpdateDate { get { return m_lastUpdateDate; } }
+		public string NumberPrefix { get { return m_numberPrefix; } }
+		public string Measurement { get { return m_measurement; } }
+		public Post AssignedPost { get { return m_assignedPost; } }
 		public DateTime EntryClosedDate { get { return m_entryClosedDate; } set { m_entryClosedDate = value; } }
 		public CombinationGraph CombinationGraphSettings { get { return m_combinationGraphSettings; } set { m_combinationGraphSettings = value; } }
 		public GraphScaleSetting ScaleSetting { get { return m_scaleSetting; } set { m_scaleSetting = value; } }

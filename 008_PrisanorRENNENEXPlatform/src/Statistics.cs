@@ -38,6 +38,19 @@ namespace Prisanor.RENNENEX.Platform
 		}
 
 		/// <summary>
+		/// The statistic with the given web ID, or null.
+		/// </summary>
+		public Statistic FindByWebID(long StatisticWebID)
+		{
+			foreach (Statistic curr in this.InnerList)
+			{
+				if (curr.StatisticWebID == StatisticWebID)
+					return curr;
+			}
+			return null;
+		}
+
+		/// <summary>
 		/// Loads the statistics of the company that belong to the category, the ones a SumByCategory
 		/// statistic adds up.
 		/// </summary>
