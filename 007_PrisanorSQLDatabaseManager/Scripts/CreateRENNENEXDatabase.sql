@@ -53,7 +53,7 @@ CREATE TABLE Account (
 	EntrySyncTime datetime NULL,
 	QuotaSyncTime datetime NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE(),
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE(),
 	[enabled] bit NULL,
 	[Owner] int NULL)
 
@@ -71,7 +71,7 @@ CREATE TABLE [User] (
 	EnableWebAccess bit NOT NULL DEFAULT 0,
 	UserWebID int NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 CREATE TABLE UserViewSettings (
 	UserID int NOT NULL,
@@ -135,7 +135,7 @@ CREATE TABLE Company (
 	EnableWebAccess bit NOT NULL DEFAULT 0,
 	CompanyWebID int NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 CREATE TABLE CompanyUserRole (
 	UserID int NOT NULL,
@@ -163,7 +163,7 @@ CREATE TABLE Calendar (
 	FirstMonthStart datetime NULL, FirstMonthEnd datetime NULL, LastMonthEnd datetime NULL,
 	FirstQuarterStart datetime NULL, FirstQuarterEnd datetime NULL, LastQuarterEnd datetime NULL,
 	FirstYearStart datetime NULL, FirstYearEnd datetime NULL, LastYearEnd datetime NULL,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 CREATE TABLE Division (
 	DivisionID int IDENTITY(1,1) PRIMARY KEY,
@@ -194,7 +194,7 @@ CREATE TABLE Employee (
 	IsActive bit NOT NULL DEFAULT 1,
 	EmployeeWebID int NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 -- UserName is the column Account_DeactivateForWeb (3520) reads.
 CREATE TABLE UserEmployee (
@@ -221,7 +221,7 @@ CREATE TABLE Post (
 	DepartmentID int NULL,
 	PostWebID int NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 -- Every post under PostID at any depth; PostJuniorPostBuildTable fills it per company.
 CREATE TABLE PostJuniorPost (
@@ -238,7 +238,7 @@ CREATE TABLE EmployeePostHistory (
 	DateRemoved datetime NULL,
 	EmployeePostHistoryWebID int NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 -- ResetWebValues and ResetWebQuotas are the flags StatValueReset* and StatQuotaReset* keep.
 CREATE TABLE Statistic (
@@ -277,7 +277,7 @@ CREATE TABLE Statistic (
 	ResetWebValues bit NOT NULL DEFAULT 0,
 	ResetWebQuotas bit NOT NULL DEFAULT 0,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 CREATE TABLE GraphScaleSetting (
 	StatisticID int NOT NULL PRIMARY KEY,
@@ -289,7 +289,7 @@ CREATE TABLE GraphScaleSetting (
 	QuarterlyIsAutoScale bit NOT NULL DEFAULT 1, QuarterlyVerticalDivisions smallint NULL, QuarterlyTop decimal(28,8) NULL, QuarterlyBottom decimal(28,8) NULL, QuarterlyUnitsPerYDivision decimal(28,8) NULL, QuarterlyViable decimal(28,8) NULL,
 	YearlyIsAutoScale bit NOT NULL DEFAULT 1, YearlyVerticalDivisions smallint NULL, YearlyTop decimal(28,8) NULL, YearlyBottom decimal(28,8) NULL, YearlyUnitsPerYDivision decimal(28,8) NULL, YearlyViable decimal(28,8) NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 CREATE TABLE Equation (
 	EquationID int IDENTITY(1,1) PRIMARY KEY,
@@ -314,7 +314,7 @@ CREATE TABLE [Group] (
 	EnableWebAccess bit NOT NULL DEFAULT 0,
 	GroupWebID int NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 CREATE TABLE StatisticGroup (
 	GroupID int NOT NULL,
@@ -332,7 +332,7 @@ CREATE TABLE Entry (
 	EntryValue decimal(28,8) NULL,
 	Note nvarchar(1000) NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 CREATE CLUSTERED INDEX IX_Entry ON Entry (StatisticID, EntryDate, Period)
 
 CREATE TABLE EntryStage (
@@ -350,7 +350,7 @@ CREATE TABLE Quota (
 	EndingDate datetime NOT NULL,
 	Quota decimal(28,8) NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE(),
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE(),
 	PRIMARY KEY (StatisticID, Period, EndingDate))
 
 CREATE TABLE BattlePlan (
@@ -366,7 +366,7 @@ CREATE TABLE BattlePlan (
 	CloseDate datetime NULL,
 	BattlePlanWebID int NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 CREATE TABLE ConditionWriteup (
 	ConditionWriteupID int IDENTITY(1,1) PRIMARY KEY,
@@ -384,7 +384,7 @@ CREATE TABLE ConditionWriteup (
 	CloseDate datetime NULL,
 	ConditionWriteupWebID int NULL,
 	IsSynced bit NOT NULL DEFAULT 0,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 -- Deletions the web copy has still to hear of. ItemType: 6 statistic value (ItemID is the
 -- statistic, with EntryDate, Period and CreateDate), 8 quota (EntryDate is the ending date),
@@ -397,7 +397,7 @@ CREATE TABLE DeletedItem (
 	EntryDate datetime NULL,
 	Period int NULL,
 	CreateDate datetime NULL,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE(),
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE(),
 	IsSynced bit NOT NULL DEFAULT 0)
 
 -- The columns from TargetID on are the ones Note_Set (3530) writes.
@@ -410,7 +410,7 @@ CREATE TABLE Note (
 	NoteText nvarchar(1000) NULL,
 	NoteDate datetime NULL,
 	UserID int NULL,
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE(),
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE(),
 	TargetID int NULL,
 	[Text] nvarchar(4000) NULL,
 	[Date] datetime NULL,
@@ -438,7 +438,7 @@ CREATE TABLE Doc (
 	DocText nvarchar(max) NULL,
 	LockedByUserID int NULL,
 	CreateDate datetime NOT NULL DEFAULT GETDATE(),
-	LastUpdateDate datetime NOT NULL DEFAULT GETDATE())
+	LastUpdateDate datetime NOT NULL DEFAULT GETUTCDATE())
 
 CREATE TABLE CalculationQueue (
 	QueueID int IDENTITY(1,1) PRIMARY KEY,
@@ -559,8 +559,8 @@ VALUES (@AccountID, @AdminUserUserName, @AdminUserPassword, @AdminUserLanguageID
 SET @AdminUserID = SCOPE_IDENTITY()
 GO
 CREATE PROCEDURE dbo.AccountDeactivateForWeb @AccountID int AS
-UPDATE Account SET EnableWebAccess = 0, IsSynced = 0, LastUpdateDate = GETDATE() WHERE AccountID = @AccountID
-UPDATE Company SET EnableWebAccess = 0, IsSynced = 0, LastUpdateDate = GETDATE() WHERE AccountID = @AccountID
+UPDATE Account SET EnableWebAccess = 0, IsSynced = 0, LastUpdateDate = GETUTCDATE() WHERE AccountID = @AccountID
+UPDATE Company SET EnableWebAccess = 0, IsSynced = 0, LastUpdateDate = GETUTCDATE() WHERE AccountID = @AccountID
 GO
 CREATE PROCEDURE dbo.AccountGet @RequestingUserID int, @AccountID int AS
 SELECT a.*, a.ContactFirstName AS FirstName, a.ContactMiddleName AS MiddleName,
@@ -590,7 +590,7 @@ UPDATE Account SET AccountName = @AccountName, BusinessName = @BusinessName, Con
 	Address3 = @Address3, City = @City, [State] = @State, PostalCode = @PostalCode, Country = @Country, Phone = @Phone,
 	Email = @Email, TypeOfBusiness = @TypeOfBusiness, PurchasedFrom = @PurchasedFrom, IsActive = @IsActive,
 	WebAccountID = @WebAccountID, ActivationCode = @ActivationCode, UserLimit = @UserLimit, NumEmployees = @NumEmployees,
-	EnableWebAccess = @EnableWebAccess, WebUploadPassword = @WebUploadPassword, IsSynced = 0, LastUpdateDate = GETDATE()
+	EnableWebAccess = @EnableWebAccess, WebUploadPassword = @WebUploadPassword, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE AccountID = @AccountID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -638,7 +638,7 @@ CREATE PROCEDURE dbo.BattlePlanSet @RequestingUserID int, @BattlePlanID int OUTP
 	@Targets nvarchar(max) = NULL, @IsOpen bit, @CloseDate datetime AS
 UPDATE BattlePlan SET EmployeeID = @EmployeeID, PostID = @PostID, Name = @Name, WrittenDate = @WrittenDate,
 	EndingDate = @EndingDate, Period = @Period, Targets = @Targets, IsOpen = @IsOpen, CloseDate = @CloseDate, IsSynced = 0,
-	LastUpdateDate = GETDATE()
+	LastUpdateDate = GETUTCDATE()
 WHERE BattlePlanID = @BattlePlanID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -729,7 +729,7 @@ UPDATE Calendar SET CompanyID = @CompanyID, CalendarStart = @CalendarStart, Cale
 	FirstSemiMonthEnd = @FirstSemiMonthEnd, LastSemiMonthEnd = @LastSemiMonthEnd, FirstMonthStart = @FirstMonthStart,
 	FirstMonthEnd = @FirstMonthEnd, LastMonthEnd = @LastMonthEnd, FirstQuarterStart = @FirstQuarterStart,
 	FirstQuarterEnd = @FirstQuarterEnd, LastQuarterEnd = @LastQuarterEnd, FirstYearStart = @FirstYearStart,
-	FirstYearEnd = @FirstYearEnd, LastYearEnd = @LastYearEnd, LastUpdateDate = GETDATE()
+	FirstYearEnd = @FirstYearEnd, LastYearEnd = @LastYearEnd, LastUpdateDate = GETUTCDATE()
 WHERE CalendarID = @CalendarID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -831,7 +831,7 @@ CREATE PROCEDURE dbo.CompanySet @CompanyID int OUTPUT, @AccountID int, @CompanyN
 UPDATE Company SET AccountID = @AccountID, CompanyName = @CompanyName, Address1 = @Address1, Address2 = @Address2,
 	Address3 = @Address3, City = @City, StateProvince = @StateProvince, Country = @Country, PostalCode = @PostalCode,
 	Phone = @Phone, Phone2 = @Phone2, Fax = @Fax, Email = @Email, Contact = @Contact, LastUpdateUserID = @LastUpdateUserID,
-	IsActive = @IsActive, IsSynced = 0, LastUpdateDate = GETDATE()
+	IsActive = @IsActive, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE CompanyID = @CompanyID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -932,7 +932,7 @@ CREATE PROCEDURE dbo.ConditionWriteupSet @RequestingUserID int, @ConditionWriteu
 UPDATE ConditionWriteup SET EmployeeID = @EmployeeID, PostID = @PostID, StatisticID = @StatisticID, Status = @Status,
 	ConditionType = @ConditionType, StartDate = @StartDate, GraphEndingDate = @GraphEndingDate, GraphPeriod = @GraphPeriod,
 	Information = @Information, Name = @Name, Steps = @Steps, CloseDate = @CloseDate, IsSynced = 0,
-	LastUpdateDate = GETDATE()
+	LastUpdateDate = GETUTCDATE()
 WHERE ConditionWriteupID = @ConditionWriteupID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -1083,7 +1083,7 @@ GO
 CREATE PROCEDURE dbo.DocPropertiesSet @RequestingUserID int, @DocID int OUTPUT, @PostID int,
 	@DocName nvarchar(100) = NULL, @DocType smallint, @ViewRights smallint, @EditRights smallint AS
 UPDATE Doc SET PostID = @PostID, DocName = @DocName, DocType = @DocType, ViewRights = @ViewRights,
-	EditRights = @EditRights, LastUpdateDate = GETDATE()
+	EditRights = @EditRights, LastUpdateDate = GETUTCDATE()
 WHERE DocID = @DocID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -1100,7 +1100,7 @@ CREATE PROCEDURE dbo.DocSet @RequestingUserID int, @DocID int OUTPUT, @CompanyID
 	@DocName nvarchar(100) = NULL, @DocType smallint, @ViewRights smallint, @EditRights smallint,
 	@DocText nvarchar(max) = NULL AS
 UPDATE Doc SET CompanyID = @CompanyID, PostID = @PostID, DocName = @DocName, DocType = @DocType,
-	ViewRights = @ViewRights, EditRights = @EditRights, DocText = @DocText, LastUpdateDate = GETDATE()
+	ViewRights = @ViewRights, EditRights = @EditRights, DocText = @DocText, LastUpdateDate = GETUTCDATE()
 WHERE DocID = @DocID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -1176,7 +1176,7 @@ GO
 CREATE PROCEDURE dbo.EmployeePostHistorySet @RequestingUserID int, @EmployeePostHistoryID int OUTPUT, @EmployeeID int,
 	@PostID int, @DateAssigned datetime, @DateRemoved datetime AS
 UPDATE EmployeePostHistory SET EmployeeID = @EmployeeID, PostID = @PostID, DateAssigned = @DateAssigned,
-	DateRemoved = @DateRemoved, IsSynced = 0, LastUpdateDate = GETDATE()
+	DateRemoved = @DateRemoved, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE EmployeePostHistoryID = @EmployeePostHistoryID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -1188,7 +1188,7 @@ GO
 CREATE PROCEDURE dbo.EmployeeSet @RequestingUserID int, @EmployeeID int OUTPUT, @CompanyID int,
 	@EmployeeName nvarchar(50) = NULL, @HireDate datetime, @TerminationDate datetime, @IsActive bit AS
 UPDATE Employee SET CompanyID = @CompanyID, EmployeeName = @EmployeeName, HireDate = @HireDate,
-	TerminationDate = @TerminationDate, IsActive = @IsActive, IsSynced = 0, LastUpdateDate = GETDATE()
+	TerminationDate = @TerminationDate, IsActive = @IsActive, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE EmployeeID = @EmployeeID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -1280,7 +1280,7 @@ BEGIN
 	DELETE Entry WHERE StatisticID = @StatisticID AND EntryDate = @EntryDate AND Period = @Period
 END
 UPDATE Entry SET EntryDate = @EntryDate, CreateDate = ISNULL(@CreateDate, CreateDate), EntryValue = @EntryValue,
-	Note = @Note, IsSynced = 0, LastUpdateDate = GETDATE()
+	Note = @Note, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE StatisticID = @StatisticID AND EntryDate = @OriginalDate AND Period = @Period
 IF @@ROWCOUNT = 0
 	INSERT Entry (StatisticID, EntryDate, CreateDate, Period, EntryValue, Note)
@@ -1289,7 +1289,7 @@ GO
 CREATE PROCEDURE dbo.EntrySet @RequestingUserID int, @StatisticID int, @EntryDate datetime, @CreateDate datetime,
 	@Period tinyint, @EntryValue decimal(28,8), @Note nvarchar(1000) = NULL AS
 -- A NULL @CreateDate keeps the stored one, or takes the current time for a new entry.
-UPDATE Entry SET EntryValue = @EntryValue, Note = @Note, IsSynced = 0, LastUpdateDate = GETDATE()
+UPDATE Entry SET EntryValue = @EntryValue, Note = @Note, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE StatisticID = @StatisticID AND EntryDate = @EntryDate AND Period = @Period AND (@CreateDate IS NULL
 	OR CreateDate = @CreateDate)
 IF @@ROWCOUNT = 0
@@ -1306,7 +1306,7 @@ IF @@ROWCOUNT = 0
 	VALUES (@StatisticID, @EntryDate, ISNULL(@CreateDate, GETDATE()), @Period, @EntryValue, @Note, 1, @LastUpdateDate)
 GO
 CREATE PROCEDURE dbo.EntryStagingMove @RequestingUserID int, @CompanyID int AS
-UPDATE e SET EntryValue = t.EntryValue, Note = t.Note, IsSynced = 0, LastUpdateDate = GETDATE()
+UPDATE e SET EntryValue = t.EntryValue, Note = t.Note, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 FROM Entry e JOIN EntryStage t ON t.StatisticID = e.StatisticID AND t.EntryDate = e.EntryDate AND t.Period = e.Period
 WHERE t.UserID = @RequestingUserID AND t.CompanyID = @CompanyID
 INSERT Entry (StatisticID, EntryDate, Period, EntryValue, Note)
@@ -1490,7 +1490,7 @@ UPDATE GraphScaleSetting SET DailyIsAutoScale = @DailyIsAutoScale, DailyVertical
 	QuarterlyViable = @QuarterlyViable, YearlyIsAutoScale = @YearlyIsAutoScale,
 	YearlyVerticalDivisions = @YearlyVerticalDivisions, YearlyTop = @YearlyTop, YearlyBottom = @YearlyBottom,
 	YearlyUnitsPerYDivision = @YearlyUnitsPerYDivision, YearlyViable = @YearlyViable, IsSynced = 0,
-	LastUpdateDate = GETDATE()
+	LastUpdateDate = GETUTCDATE()
 WHERE StatisticID = @StatisticID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -1533,7 +1533,7 @@ GO
 CREATE PROCEDURE dbo.GroupSet @RequestingUserID int, @GroupID int OUTPUT, @CompanyID int,
 	@GroupName nvarchar(50) = NULL, @GroupDescription nvarchar(250) = NULL, @IsUserCustomGroup bit, @OwningUserID int AS
 UPDATE [Group] SET CompanyID = @CompanyID, GroupName = @GroupName, GroupDescription = @GroupDescription,
-	IsUserCustomGroup = @IsUserCustomGroup, OwningUserID = @OwningUserID, IsSynced = 0, LastUpdateDate = GETDATE()
+	IsUserCustomGroup = @IsUserCustomGroup, OwningUserID = @OwningUserID, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE GroupID = @GroupID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -1683,7 +1683,7 @@ GO
 CREATE PROCEDURE dbo.NoteSet @RequestingUserID int, @NoteID int OUTPUT, @CompanyID int, @PostID int, @EmployeeID int,
 	@StatisticID int, @NoteText nvarchar(1000) = NULL, @NoteDate datetime AS
 UPDATE Note SET CompanyID = @CompanyID, PostID = @PostID, EmployeeID = @EmployeeID, StatisticID = @StatisticID,
-	NoteText = @NoteText, NoteDate = @NoteDate, LastUpdateDate = GETDATE()
+	NoteText = @NoteText, NoteDate = @NoteDate, LastUpdateDate = GETUTCDATE()
 WHERE NoteID = @NoteID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -1700,7 +1700,7 @@ IF NOT EXISTS (SELECT 1 FROM NoteStatistic WHERE NoteID = @NoteID
 	AND StatisticID = @StatisticID) INSERT NoteStatistic (NoteID, StatisticID) VALUES (@NoteID, @StatisticID)
 GO
 CREATE PROCEDURE dbo.PostActivate @RequestingUserID int, @PostID int AS
-UPDATE Post SET IsActive = 1, IsSynced = 0, LastUpdateDate = GETDATE() WHERE PostID = @PostID
+UPDATE Post SET IsActive = 1, IsSynced = 0, LastUpdateDate = GETUTCDATE() WHERE PostID = @PostID
 GO
 CREATE PROCEDURE dbo.PostDelete @RequestingUserID int, @PostID int AS
 DECLARE @CompanyID int = (SELECT CompanyID FROM Post WHERE PostID = @PostID)
@@ -1761,7 +1761,7 @@ SELECT CAST(CASE WHEN EXISTS (SELECT 1 FROM Post WHERE SeniorPostID = @PostID UN
 		WHERE PostID = @PostID) THEN 1 ELSE 0 END AS bit)
 GO
 CREATE PROCEDURE dbo.PostInactivate @RequestingUserID int, @PostID int AS
-UPDATE Post SET IsActive = 0, IsSynced = 0, LastUpdateDate = GETDATE() WHERE PostID = @PostID
+UPDATE Post SET IsActive = 0, IsSynced = 0, LastUpdateDate = GETUTCDATE() WHERE PostID = @PostID
 GO
 CREATE PROCEDURE dbo.PostJuniorPostBuildTable @CompanyID int AS
 DELETE PostJuniorPost WHERE CompanyID = @CompanyID;
@@ -1776,7 +1776,7 @@ CREATE PROCEDURE dbo.PostSet @RequestingUserID int, @PostID int OUTPUT, @Company
 UPDATE Post SET CompanyID = @CompanyID, Title = @Title, SeniorPostID = @SeniorPostID, IsActive = @IsActive,
 	Products = @Products, IsSeniorExecutive = @IsSeniorExecutive, IndentLevel = @IndentLevel, Style = @Style,
 	XPosition = @XPosition, YPosition = @YPosition, JuniorSequence = @JuniorSequence, DivisionID = @DivisionID,
-	DepartmentID = @DepartmentID, IsSynced = 0, LastUpdateDate = GETDATE()
+	DepartmentID = @DepartmentID, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE PostID = @PostID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -1826,12 +1826,12 @@ CREATE PROCEDURE dbo.QuotaReplaceDate @RequestingUserID int, @StatisticID int, @
 	@NewEndingDate datetime AS
 DELETE Quota WHERE StatisticID = @StatisticID AND Period = @Period AND EndingDate = @NewEndingDate
 	AND @NewEndingDate <> @EndingDate
-UPDATE Quota SET EndingDate = @NewEndingDate, IsSynced = 0, LastUpdateDate = GETDATE() WHERE StatisticID = @StatisticID
+UPDATE Quota SET EndingDate = @NewEndingDate, IsSynced = 0, LastUpdateDate = GETUTCDATE() WHERE StatisticID = @StatisticID
 	AND Period = @Period AND EndingDate = @EndingDate
 GO
 CREATE PROCEDURE dbo.QuotaSet @RequestingUserID int, @StatisticID int, @Period smallint, @EndingDate datetime,
 	@Quota decimal(28,8) AS
-UPDATE Quota SET Quota = @Quota, IsSynced = 0, LastUpdateDate = GETDATE()
+UPDATE Quota SET Quota = @Quota, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE StatisticID = @StatisticID AND Period = @Period AND EndingDate = @EndingDate
 IF @@ROWCOUNT = 0
 BEGIN
@@ -1864,7 +1864,7 @@ CREATE PROCEDURE dbo.SetBattlePlanWebID @RequestingUserID int, @BattlePlanID int
 UPDATE BattlePlan SET BattlePlanWebID = @BattlePlanWebID WHERE BattlePlanID = @BattlePlanID
 GO
 CREATE PROCEDURE dbo.SetCompanyEnableWebAccess @RequestingUserID int, @CompanyID int, @EnableWebAccess bit AS
-UPDATE Company SET EnableWebAccess = @EnableWebAccess, IsSynced = 0, LastUpdateDate = GETDATE()
+UPDATE Company SET EnableWebAccess = @EnableWebAccess, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 	WHERE CompanyID = @CompanyID
 GO
 CREATE PROCEDURE dbo.SetCompanyForWebDisabled @RequestingUserID int, @CompanyID int AS
@@ -1874,7 +1874,7 @@ UPDATE Employee SET EmployeeWebID = NULL, IsSynced = 0 WHERE CompanyID = @Compan
 UPDATE Statistic SET StatisticWebID = NULL, IsSynced = 0 WHERE CompanyID = @CompanyID
 UPDATE [Group] SET GroupWebID = NULL, IsSynced = 0 WHERE CompanyID = @CompanyID
 DELETE DeletedItem WHERE CompanyID = @CompanyID
-UPDATE Company SET EnableWebAccess = 0, CompanyWebID = NULL, IsSynced = 0, LastUpdateDate = GETDATE()
+UPDATE Company SET EnableWebAccess = 0, CompanyWebID = NULL, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 	WHERE CompanyID = @CompanyID
 GO
 CREATE PROCEDURE dbo.SetCompanyIsSyncedFlag @RequestingUserID int, @CompanyID int, @IsSynced bit AS
@@ -1908,7 +1908,7 @@ CREATE PROCEDURE dbo.SetEntryIsSyncedFlag @RequestingUserID int, @StatisticID in
 UPDATE Entry SET IsSynced = @IsSynced WHERE StatisticID = @StatisticID AND EntryDate = @EntryDate AND Period = @Period
 GO
 CREATE PROCEDURE dbo.SetGroupEnableWebAccess @RequestingUserID int, @GroupID int, @EnableWebAccess bit AS
-UPDATE [Group] SET EnableWebAccess = @EnableWebAccess, IsSynced = 0, LastUpdateDate = GETDATE() WHERE GroupID = @GroupID
+UPDATE [Group] SET EnableWebAccess = @EnableWebAccess, IsSynced = 0, LastUpdateDate = GETUTCDATE() WHERE GroupID = @GroupID
 GO
 CREATE PROCEDURE dbo.SetGroupIsSyncedFlag @RequestingUserID int, @GroupID int, @IsSynced bit AS
 UPDATE [Group] SET IsSynced = @IsSynced WHERE GroupID = @GroupID
@@ -1933,14 +1933,14 @@ CREATE PROCEDURE dbo.SetStatIsSyncedFlag @RequestingUserID int, @StatisticID int
 UPDATE Statistic SET IsSynced = @IsSynced WHERE StatisticID = @StatisticID
 GO
 CREATE PROCEDURE dbo.SetStatisticEnableWebAccess @RequestingUserID int, @StatisticID int, @EnableWebAccess bit AS
-UPDATE Statistic SET EnableWebAccess = @EnableWebAccess, IsSynced = 0, LastUpdateDate = GETDATE()
+UPDATE Statistic SET EnableWebAccess = @EnableWebAccess, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 	WHERE StatisticID = @StatisticID
 GO
 CREATE PROCEDURE dbo.SetStatisticWebID @RequestingUserID int, @StatisticID int, @StatisticWebID int AS
 UPDATE Statistic SET StatisticWebID = @StatisticWebID WHERE StatisticID = @StatisticID
 GO
 CREATE PROCEDURE dbo.SetUserEnableWebAccess @RequestingUserID int, @TargetUserID int, @EnableWebAccess bit AS
-UPDATE [User] SET EnableWebAccess = @EnableWebAccess, IsSynced = 0, LastUpdateDate = GETDATE()
+UPDATE [User] SET EnableWebAccess = @EnableWebAccess, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 	WHERE UserID = @TargetUserID
 GO
 CREATE PROCEDURE dbo.SetUserIsSyncedFlag @RequestingUserID int, @TargetUserID int, @IsSynced bit AS
@@ -2174,7 +2174,7 @@ UPDATE Statistic SET CompanyID = @CompanyID, PostID = @PostID, Abbreviation = @A
 	CombinationStat2ID = @CombinationStat2ID, CombinationStat2ShiftLeftDays = @CombinationStat2ShiftLeftDays,
 	CombinationStat3ID = @CombinationStat3ID, CombinationStat3ShiftLeftDays = @CombinationStat3ShiftLeftDays,
 	CombinationStat4ID = @CombinationStat4ID, CombinationStat4ShiftLeftDays = @CombinationStat4ShiftLeftDays,
-	IsPrivate = @IsPrivate, IsActive = @IsActive, IsSynced = 0, LastUpdateDate = GETDATE()
+	IsPrivate = @IsPrivate, IsActive = @IsActive, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE StatisticID = @StatisticID
 IF @@ROWCOUNT = 0
 BEGIN
@@ -2352,13 +2352,13 @@ SELECT CASE WHEN EXISTS (SELECT 1 FROM UserEmployee
 		WHERE OwningUserID = @TargetUserID) THEN 1 ELSE 0 END
 GO
 CREATE PROCEDURE dbo.UserInactivate @RequestingUserID int, @UserID int AS
-UPDATE [User] SET IsActive = 0, IsSynced = 0, LastUpdateDate = GETDATE() WHERE UserID = @UserID
+UPDATE [User] SET IsActive = 0, IsSynced = 0, LastUpdateDate = GETUTCDATE() WHERE UserID = @UserID
 GO
 CREATE PROCEDURE dbo.UserIsOnPostFromApp @RequestingUserID int, @UserID int, @PostID int AS
 SELECT CASE WHEN @PostID IN (SELECT PostID FROM dbo.UserPosts(@UserID, NULL)) THEN 1 ELSE 0 END
 GO
 CREATE PROCEDURE dbo.UserResetPassword @RequestingUserID int, @UserID int, @Pwd nvarchar(50) = NULL AS
-UPDATE [User] SET Pwd = @Pwd, IsSynced = 0, LastUpdateDate = GETDATE() WHERE UserID = @UserID
+UPDATE [User] SET Pwd = @Pwd, IsSynced = 0, LastUpdateDate = GETUTCDATE() WHERE UserID = @UserID
 GO
 CREATE PROCEDURE dbo.UserRightsForObject @RequestingUserID int, @ObjectID int, @ObjectType int,
 	@AccessRights nvarchar(300) OUTPUT AS
@@ -2378,7 +2378,7 @@ GO
 CREATE PROCEDURE dbo.UserSet2 @RequestingUserID int, @UserID int OUTPUT, @AccountID int, @UserName nvarchar(50) = NULL,
 	@LanguageID int, @AccountRole int, @ViewsPrivateStats bit, @IsActive bit, @Email nvarchar(60) = NULL AS
 UPDATE [User] SET AccountID = @AccountID, UserName = @UserName, LanguageID = @LanguageID, AccountRoleID = @AccountRole,
-	ViewsPrivateStats = @ViewsPrivateStats, IsActive = @IsActive, Email = @Email, IsSynced = 0, LastUpdateDate = GETDATE()
+	ViewsPrivateStats = @ViewsPrivateStats, IsActive = @IsActive, Email = @Email, IsSynced = 0, LastUpdateDate = GETUTCDATE()
 WHERE UserID = @UserID
 IF @@ROWCOUNT = 0
 BEGIN
