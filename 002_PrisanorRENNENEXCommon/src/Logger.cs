@@ -8,11 +8,7 @@ namespace Prisanor.RENNENEX.Common
     /// </summary>
     public enum LoggerLevel
     {
-        Level1 = 1,
-        Level2,
-        Level3,
-        Level4,
-        Level5
+        Level4 = 4
     }
 
     /// <summary>
@@ -44,9 +40,7 @@ namespace Prisanor.RENNENEX.Common
 
         public enum EntryType
         {
-            Error = EventLogEntryType.Error,
-            Warning = EventLogEntryType.Warning,
-            Information = EventLogEntryType.Information
+            Error = EventLogEntryType.Error
         }
 
         //-----------------------------------------------------------------------------------------

@@ -15,6 +15,8 @@ namespace Prisanor.RENNENEX.Common
         public static readonly DateTime SQL_SERVER_MAXIMUM_DATE = SqlDateTime.MaxValue.Value;
         // The unset DateTime; StatisticSet sends only dates after it.
         public static readonly DateTime MINIMUM_DATE = DateTime.MinValue;
+        // The time of day a period's values are stamped at: the last SQL Server datetime of the day.
+        public static readonly TimeSpan ENDOFDAY_TIME = new TimeSpan(0, 23, 59, 59, 997);
 
         //---- Values ----
         // The largest magnitude a calculated value may have: the top of the graph scale's

@@ -797,7 +797,7 @@ namespace Prisanor.RENNENEX.WebConnect
                         {
                             // For periodic statistics, every value must sit at the end-of-day time
                             // of its date. An entry stamped earlier in the day is deleted, moved
-                            // to its date plus Calendar.EndOfDay and saved again before being sent.
+                            // to its date plus ENDOFDAY_TIME and saved again before being sent.
                             // The stored record and the uploaded one therefore carry the same
                             // date. Real-time statistics keep their exact timestamp.
                             if (stat.Period != Statistic.StatPeriodType.RealTime)
@@ -807,7 +807,7 @@ namespace Prisanor.RENNENEX.WebConnect
                                 if (entry.EntryDate.Hour < 23 || entry.EntryDate.Minute < 59)
                                 {
                                     entry.Delete(RequestingUser, stat);
-                                    entry.EntryDate = entry.EntryDate.Date + Calendar.EndOfDay;
+                                    entry.EntryDate = entry.EntryDate.Date + ProjectConstants.ENDOFDAY_TIME;
                                     entry.SaveForSync(RequestingUser, stat);
                                 }
                             }

@@ -446,7 +446,6 @@ CREATE TABLE CalculationQueue (
 	AccountID int NULL,
 	RecalcFromDate datetime NULL,
 	RequestingUserID int NULL,
-	RequestTime datetime NOT NULL DEFAULT GETDATE(),
 	StartTime datetime NULL,
 	CompletionTime datetime NULL)
 
@@ -1410,46 +1409,17 @@ CREATE PROCEDURE dbo.GraphScaleForSyncSet @RequestingUserID int, @StatisticID in
 	@QuarterlyUnitsPerYDivision decimal(28,8), @QuarterlyViable decimal(28,8), @YearlyIsAutoScale bit,
 	@YearlyVerticalDivisions smallint, @YearlyTop decimal(28,8), @YearlyBottom decimal(28,8),
 	@YearlyUnitsPerYDivision decimal(28,8), @YearlyViable decimal(28,8), @LastUpdateDate datetime AS
-UPDATE GraphScaleSetting SET DailyIsAutoScale = @DailyIsAutoScale, DailyVerticalDivisions = @DailyVerticalDivisions,
-	DailyTop = @DailyTop, DailyBottom = @DailyBottom, DailyUnitsPerYDivision = @DailyUnitsPerYDivision,
-	DailyViable = @DailyViable, WeeklyIsAutoScale = @WeeklyIsAutoScale, WeeklyVerticalDivisions = @WeeklyVerticalDivisions,
-	WeeklyTop = @WeeklyTop, WeeklyBottom = @WeeklyBottom, WeeklyUnitsPerYDivision = @WeeklyUnitsPerYDivision,
-	WeeklyViable = @WeeklyViable, BiWeeklyIsAutoScale = @BiWeeklyIsAutoScale,
-	BiWeeklyVerticalDivisions = @BiWeeklyVerticalDivisions, BiWeeklyTop = @BiWeeklyTop, BiWeeklyBottom = @BiWeeklyBottom,
-	BiWeeklyUnitsPerYDivision = @BiWeeklyUnitsPerYDivision, BiWeeklyViable = @BiWeeklyViable,
-	SemiMonthlyIsAutoScale = @SemiMonthlyIsAutoScale, SemiMonthlyVerticalDivisions = @SemiMonthlyVerticalDivisions,
-	SemiMonthlyTop = @SemiMonthlyTop, SemiMonthlyBottom = @SemiMonthlyBottom,
-	SemiMonthlyUnitsPerYDivision = @SemiMonthlyUnitsPerYDivision, SemiMonthlyViable = @SemiMonthlyViable,
-	MonthlyIsAutoScale = @MonthlyIsAutoScale, MonthlyVerticalDivisions = @MonthlyVerticalDivisions,
-	MonthlyTop = @MonthlyTop, MonthlyBottom = @MonthlyBottom, MonthlyUnitsPerYDivision = @MonthlyUnitsPerYDivision,
-	MonthlyViable = @MonthlyViable, QuarterlyIsAutoScale = @QuarterlyIsAutoScale,
-	QuarterlyVerticalDivisions = @QuarterlyVerticalDivisions, QuarterlyTop = @QuarterlyTop,
-	QuarterlyBottom = @QuarterlyBottom, QuarterlyUnitsPerYDivision = @QuarterlyUnitsPerYDivision,
-	QuarterlyViable = @QuarterlyViable, YearlyIsAutoScale = @YearlyIsAutoScale,
-	YearlyVerticalDivisions = @YearlyVerticalDivisions, YearlyTop = @YearlyTop, YearlyBottom = @YearlyBottom,
-	YearlyUnitsPerYDivision = @YearlyUnitsPerYDivision, YearlyViable = @YearlyViable, LastUpdateDate = @LastUpdateDate,
-	IsSynced = 1
-WHERE StatisticID = @StatisticID
-IF @@ROWCOUNT = 0
-BEGIN
-	INSERT GraphScaleSetting (StatisticID, DailyIsAutoScale, DailyVerticalDivisions, DailyTop, DailyBottom,
-		DailyUnitsPerYDivision, DailyViable, WeeklyIsAutoScale, WeeklyVerticalDivisions, WeeklyTop, WeeklyBottom,
-		WeeklyUnitsPerYDivision, WeeklyViable, BiWeeklyIsAutoScale, BiWeeklyVerticalDivisions, BiWeeklyTop, BiWeeklyBottom,
-		BiWeeklyUnitsPerYDivision, BiWeeklyViable, SemiMonthlyIsAutoScale, SemiMonthlyVerticalDivisions, SemiMonthlyTop,
-		SemiMonthlyBottom, SemiMonthlyUnitsPerYDivision, SemiMonthlyViable, MonthlyIsAutoScale, MonthlyVerticalDivisions,
-		MonthlyTop, MonthlyBottom, MonthlyUnitsPerYDivision, MonthlyViable, QuarterlyIsAutoScale, QuarterlyVerticalDivisions,
-		QuarterlyTop, QuarterlyBottom, QuarterlyUnitsPerYDivision, QuarterlyViable, YearlyIsAutoScale,
-		YearlyVerticalDivisions, YearlyTop, YearlyBottom, YearlyUnitsPerYDivision, YearlyViable, LastUpdateDate, IsSynced)
-	VALUES (@StatisticID, @DailyIsAutoScale, @DailyVerticalDivisions, @DailyTop, @DailyBottom, @DailyUnitsPerYDivision,
-		@DailyViable, @WeeklyIsAutoScale, @WeeklyVerticalDivisions, @WeeklyTop, @WeeklyBottom, @WeeklyUnitsPerYDivision,
-		@WeeklyViable, @BiWeeklyIsAutoScale, @BiWeeklyVerticalDivisions, @BiWeeklyTop, @BiWeeklyBottom,
-		@BiWeeklyUnitsPerYDivision, @BiWeeklyViable, @SemiMonthlyIsAutoScale, @SemiMonthlyVerticalDivisions, @SemiMonthlyTop,
-		@SemiMonthlyBottom, @SemiMonthlyUnitsPerYDivision, @SemiMonthlyViable, @MonthlyIsAutoScale, @MonthlyVerticalDivisions,
-		@MonthlyTop, @MonthlyBottom, @MonthlyUnitsPerYDivision, @MonthlyViable, @QuarterlyIsAutoScale,
-		@QuarterlyVerticalDivisions, @QuarterlyTop, @QuarterlyBottom, @QuarterlyUnitsPerYDivision, @QuarterlyViable,
-		@YearlyIsAutoScale, @YearlyVerticalDivisions, @YearlyTop, @YearlyBottom, @YearlyUnitsPerYDivision, @YearlyViable,
-		@LastUpdateDate, 1)
-END
+-- Writes the values as GraphScaleSettingSet does, then keeps the web copy's time and marks them synced.
+EXEC dbo.GraphScaleSettingSet @RequestingUserID, @StatisticID OUTPUT, @DailyIsAutoScale, @DailyVerticalDivisions,
+	@DailyTop, @DailyBottom, @DailyUnitsPerYDivision, @DailyViable, @WeeklyIsAutoScale, @WeeklyVerticalDivisions,
+	@WeeklyTop, @WeeklyBottom, @WeeklyUnitsPerYDivision, @WeeklyViable, @BiWeeklyIsAutoScale, @BiWeeklyVerticalDivisions,
+	@BiWeeklyTop, @BiWeeklyBottom, @BiWeeklyUnitsPerYDivision, @BiWeeklyViable, @SemiMonthlyIsAutoScale,
+	@SemiMonthlyVerticalDivisions, @SemiMonthlyTop, @SemiMonthlyBottom, @SemiMonthlyUnitsPerYDivision,
+	@SemiMonthlyViable, @MonthlyIsAutoScale, @MonthlyVerticalDivisions, @MonthlyTop, @MonthlyBottom,
+	@MonthlyUnitsPerYDivision, @MonthlyViable, @QuarterlyIsAutoScale, @QuarterlyVerticalDivisions, @QuarterlyTop,
+	@QuarterlyBottom, @QuarterlyUnitsPerYDivision, @QuarterlyViable, @YearlyIsAutoScale, @YearlyVerticalDivisions,
+	@YearlyTop, @YearlyBottom, @YearlyUnitsPerYDivision, @YearlyViable
+UPDATE GraphScaleSetting SET LastUpdateDate = @LastUpdateDate, IsSynced = 1 WHERE StatisticID = @StatisticID
 GO
 CREATE PROCEDURE dbo.GraphScaleSettingGet @RequestingUserID int, @StatisticID int AS
 SELECT * FROM GraphScaleSetting WHERE StatisticID = @StatisticID

@@ -20,7 +20,6 @@ namespace Prisanor.RENNENEX.Platform
 		private string m_targets;
 		private bool m_isOpen;
 		private DateTime m_closeDate;
-		private Company m_parentCompany;
 		private long m_battlePlanWebID;
 		private DateTime m_lastUpdateDate;
 		private Employee m_parentEmployee;
@@ -79,7 +78,6 @@ namespace Prisanor.RENNENEX.Platform
 			m_targets = row.IsTargetsNull() ? "" : row.Targets;
 			m_isOpen = row.IsOpen;
 			m_closeDate = row.IsCloseDateNull() ? ProjectConstants.SQL_SERVER_MAXIMUM_DATE : row.CloseDate;
-			m_parentCompany = parentCompany;
 			m_battlePlanWebID = row.IsBattlePlanWebIDNull() ? 0 : row.BattlePlanWebID;
 			m_lastUpdateDate = row.IsLastUpdateDateNull() ? DateTime.MinValue : row.LastUpdateDate;
 			m_parentEmployee = parentCompany == null ? null : parentCompany.EmployeesAll.Find(m_employeeID);

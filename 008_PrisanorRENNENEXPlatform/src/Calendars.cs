@@ -11,10 +11,8 @@ namespace Prisanor.RENNENEX.Platform
 	/// 00:00:00.000 and end at 23:59:59.997, the last SQL Server datetime of a day, so the start of
 	/// a period is 3 ms after the end of the one before. Hourly and real-time statistics use days.
 	/// </summary>
-	public class Calendar : IDatabaseConsumer
+	public class Calendar
 	{
-		public static readonly TimeSpan EndOfDay = new TimeSpan(0, 23, 59, 59, 997);
-
 		private DateTime m_calendarStart;
 		private DayOfWeek m_weekEndingDay;
 		private DateTime m_biWeeklyFirstEndingDate;
@@ -45,12 +43,8 @@ namespace Prisanor.RENNENEX.Platform
 		private DateTime m_firstYearEnd;
 		private DateTime m_lastYearEnd;
 		private DateTime m_lastUpdateDate;
-		private IDataProvider _dataProvider;
 
 		public Calendar() {}
-
-		[XmlIgnore]
-		public IDataProvider myDataProvider { get { return _dataProvider; } set { _dataProvider = value; } }
 
 		public DateTime CalendarStart { get { return m_calendarStart; } }
 		public int DaysOpen { get { return m_daysOpen; } }
@@ -167,7 +161,7 @@ namespace Prisanor.RENNENEX.Platform
 					end = day;
 					break;
 			}
-			return end + EndOfDay;
+			return end + ProjectConstants.ENDOFDAY_TIME;
 		}
 
 		/// <summary>
@@ -216,7 +210,6 @@ namespace Prisanor.RENNENEX.Platform
 			foreach (DsCalendar.CalendarRow row in ds.Calendar.Select("", "CalendarStart"))
 			{
 				Calendar cal = new Calendar();
-				cal.myDataProvider = this.myDataProvider;
 				cal.Fill(row);
 				this.InnerList.Add(cal);
 			}

@@ -18,22 +18,18 @@ namespace Prisanor.RENNENEX.Platform
 		private DateTime m_createDate;
 		private Statistic.StatPeriodType m_period;
 		private string m_note;
-		private string m_multipleUnit;
-		private string m_unit;
 		private DateTime m_lastUpdateDate;
 		private IDataProvider _dataProvider;
 
 		public Entry()
 		{
 			m_note = "";
-			m_multipleUnit = "";
-			m_unit = "";
 			m_createDate = DateTime.Now;
 		}
 
 		/// <summary>
-		/// A value made by the program rather than typed in. MultipleUnit and Unit are the unit texts
-		/// a regrouped value carries over; calculated values pass empty ones.
+		/// A value made by the program rather than typed in. The unit texts MultipleUnit and Unit that
+		/// a regrouped value carries over are not kept: nothing reads them.
 		/// </summary>
 		public Entry(long StatisticID, object StatisticValue, DateTime EntryDate, Statistic.StatPeriodType Period, string MultipleUnit, string Unit)
 			: this()
@@ -42,8 +38,6 @@ namespace Prisanor.RENNENEX.Platform
 			m_statisticValue = StatisticValue;
 			m_entryDate = EntryDate;
 			m_period = Period;
-			m_multipleUnit = MultipleUnit;
-			m_unit = Unit;
 		}
 
 		[XmlIgnore]

@@ -73,7 +73,7 @@ namespace Prisanor.RENNENEX.Platform
 					dsStatistic stats = myDataProvider.StatisticGetListByAccountIDGraphType(m_accountID, (int)graphType);
 					foreach (dsStatistic.StatisticRow row in stats.Statistic)
 					{
-						Company company = FindCompany(RequestingUser, row.CompanyID);
+						Company company = RequestingUser.Companies.Find(row.CompanyID);
 						if (company != null)
 							AddStatistic(RequestingUser, row, company, fromDate);
 					}
@@ -85,7 +85,7 @@ namespace Prisanor.RENNENEX.Platform
 			foreach (dsCalculationQueue.CalculationQueueStatisticRow queued in ds.CalculationQueueStatistic)
 			{
 				dsStatistic stats = queued.IsStatisticIDNull() ? null : myDataProvider.StatisticGet(RequestingUser.UserID, queued.StatisticID);
-				Company company = (stats == null || stats.Statistic.Count == 0) ? null : FindCompany(RequestingUser, stats.Statistic[0].CompanyID);
+				Company company = (stats == null || stats.Statistic.Count == 0) ? null : RequestingUser.Companies.Find(stats.Statistic[0].CompanyID);
 				if (company == null)
 				{
 					missing++;
@@ -217,18 +217,6 @@ namespace Prisanor.RENNENEX.Platform
 			stat.FillPropertiesRaw(RequestingUser, row, company);
 			m_statisticsToRecalculate.Add(stat);
 			m_statisticRecalcFromDates[statisticID] = fromDate;
-		}
-
-		//----------------------
-		private static Company FindCompany(User RequestingUser, long CompanyID)
-		//----------------------
-		{
-			foreach (Company company in RequestingUser.Companies)
-			{
-				if (company.CompanyID == CompanyID)
-					return company;
-			}
-			return null;
 		}
 	}
 }

@@ -188,7 +188,7 @@ namespace Prisanor.RENNENEX.Platform
 		public Statistics SubStats { get { return m_subStats; } }
 		public ConditionWriteups ConditionWriteupHistory { get { return m_conditionWriteupHistory; } }
 
-		public Entries Entries { get { return m_entries; } set { m_entries = value; } }
+		public Entries Entries { get { return m_entries; } }
 		public Entries DailyEntries { get { return m_dailyEntries; } set { m_dailyEntries = value; } }
 		public Entries WeeklyEntries { get { return m_weeklyEntries; } set { m_weeklyEntries = value; } }
 		public Entries BiWeeklyEntries { get { return m_biWeeklyEntries; } set { m_biWeeklyEntries = value; } }

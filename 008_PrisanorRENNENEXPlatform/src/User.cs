@@ -41,16 +41,16 @@ namespace Prisanor.RENNENEX.Platform
 		[XmlIgnore]
 		public IDataProvider myDataProvider { get { return _dataProvider; } set { _dataProvider = value; } }
 
-		public long UserID { get { return m_userID; } set { m_userID = value; } }
+		public long UserID { get { return m_userID; } }
 
 		/// <summary>
 		/// Language ID used for localized texts.
 		/// </summary>
-		public long Language { get { return m_language; } set { m_language = value; } }
+		public long Language { get { return m_language; } }
 
-		public long AccountID { get { return m_accountID; } set { m_accountID = value; } }
-		public Account ParentAccount { get { return m_parentAccount; } set { m_parentAccount = value; } }
-		public ProjectConstants.Roles AccountRole { get { return m_accountRole; } set { m_accountRole = value; } }
+		public long AccountID { get { return m_accountID; } }
+		public Account ParentAccount { get { return m_parentAccount; } }
+		public ProjectConstants.Roles AccountRole { get { return m_accountRole; } }
 
 		/// <summary>
 		/// The user's roles in the companies of the account.

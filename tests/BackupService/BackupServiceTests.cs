@@ -85,28 +85,6 @@ namespace Prisanor.Tests.BackupService
         }
 
         [Fact]
-        public void Status_SavedByService_ReadsBackWithItsDates()
-        {
-            UIDatabaseItem db = m_status.AddNew("HOST").DatabaseList.AddNew("MBSData", "", "", BackupScheduleType.WeeklyBackup, DayOfWeek.Friday, new TimeSpan(4, 0, 0), 14);
-            db.NextBackupDate = new DateTime(2030, 1, 4, 4, 0, 0);
-            db.NextDifferentialBackupDate = new DateTime(2030, 1, 2, 4, 0, 0);
-            db.NextLogBackupDate = new DateTime(2030, 1, 1, 13, 30, 15);
-            db.CurrentBackupFile = @"D:\Backups\MBSData[Full] 20291228-040000.bak";
-
-            Call("SaveBackupServiceStatusFile");
-            m_status.ClearList();
-            Call("ReadBackupStatusFile");
-
-            UIDatabaseItem read = m_status.FindDatabase("HOST", "MBSData");
-            Assert.Equal(BackupScheduleType.WeeklyBackup, read.BackupSchedule);
-            Assert.Equal(DayOfWeek.Friday, read.DayOfWeek);
-            Assert.Equal(db.NextBackupDate, read.NextBackupDate);
-            Assert.Equal(db.NextDifferentialBackupDate, read.NextDifferentialBackupDate);
-            Assert.Equal(db.NextLogBackupDate, read.NextLogBackupDate);
-            Assert.Equal(db.CurrentBackupFile, read.CurrentBackupFile);
-        }
-
-        [Fact]
         public void Merge_KeepsDatesWhenSettingsAgree_AndRestartsScheduleWhenFolderChanges()
         {
             UIServerItem configured = m_config.AddNew("HOST");

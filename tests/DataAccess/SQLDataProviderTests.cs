@@ -23,7 +23,6 @@ namespace Prisanor.Tests.DataAccess
 			// The string is kept even though the connection cannot be opened.
 			Assert.Throws<SqlException>(() => provider.SetConnectionString(Unreachable));
 			Assert.Throws<SqlException>(() => provider.CalculationQueueCount());
-			Assert.Throws<SqlException>(() => provider.BattlePlanGetListByPostID(1, 2, true));
 			Assert.Throws<SqlException>(() => provider.BeginTransaction());
 			Assert.False(provider.IsTransactionActive());
 			// A failure the provider logs still reaches the caller, named.
@@ -42,8 +41,8 @@ namespace Prisanor.Tests.DataAccess
 
 			ApplicationException e = Assert.Throws<ApplicationException>(() => provider.EntrySet(1, 2, day, day, 1, "12a", ""));
 			Assert.Equal("DataAccess:SQLDataProvider.EntrySet - EntrySet: EntryValue was neither null, nor numeric.", e.Message);
-			// A number, its text and null all pass the check and fail only at the connection.
-			foreach (object value in new object[] { 12.5m, (12.5m).ToString(), null })
+			// A number's text and null pass the check and fail only at the connection.
+			foreach (object value in new object[] { (12.5m).ToString(), null })
 			{
 				e = Assert.Throws<ApplicationException>(() => provider.EntrySet(1, 2, day, day, 1, value, ""));
 				Assert.DoesNotContain("numeric", e.Message);

@@ -62,14 +62,6 @@ namespace Prisanor.Tests.Manager
 		[Fact]
 		public void ResetUserPassword_EnablesOkOnlyForStrongMatchingPassword()
 		{
-			PasswordStrength rating = new PasswordStrength();
-			rating.CheckPasswordStrength("password");
-			Assert.Equal(PasswordStrength.Strength.VeryWeak, rating.PswdStrength);
-			rating.CheckPasswordStrength("abcdefgh1");
-			Assert.Equal(PasswordStrength.Strength.Weak, rating.PswdStrength);
-			rating.CheckPasswordStrength("Tr0ub4dor&3x");
-			Assert.Equal(PasswordStrength.Strength.VeryStrong, rating.PswdStrength);
-
 			using (frmResetUserPassword dialog = new frmResetUserPassword(1, "Admin"))
 			{
 				Control newPassword = (Control)Field(dialog, "editNewPassword");

@@ -33,7 +33,7 @@ namespace Prisanor.Tests.Platform
 			dsCompany company = new dsCompany();
 			Row(company.Company, "CompanyID", 1, "AccountID", 9, "CompanyName", "North");
 			DsCalendar calendar = new DsCalendar();
-			Row(calendar.Calendar, "CalendarID", 1, "CompanyID", 1, "CalendarStart", new DateTime(2000, 1, 1), "BiWeeklyFirstEndingDate", new DateTime(2000, 1, 9),
+			Row(calendar.Calendar, "CalendarID", 1, "CalendarStart", new DateTime(2000, 1, 1), "BiWeeklyFirstEndingDate", new DateTime(2000, 1, 9),
 				"SemiMonthlyDay1", 15, "SemiMonthlyDay2", 31, "MonthEndingDay", 31, "YearEndingDay", 31, "YearEndingMonth", 12);
 			Answers["CompanyGet"] = a => company;
 			Answers["CalendarGetListByCompanyID"] = a => calendar;
@@ -43,8 +43,8 @@ namespace Prisanor.Tests.Platform
 			Answers["EquationElementGetListByEquationID"] = a => Copy(Stats.EquationElement, new dsStatistic(), "EquationID = " + a[1]);
 			Answers["EntryGetListByStatisticIDDateRange"] = a => EntriesOf(a, null);
 			Answers["EntryGetListByStatisticIDDateRangeByPeriod"] = a => EntriesOf(a, a[4]);
-			User.UserID = 7;
-			User.Language = 1;
+			dsUser user = new dsUser();
+			User.Fill((dsUser.UserRow)Row(user.User, "UserID", 7, "LanguageID", 1));
 			User.myDataProvider = Provider;
 			Company.LoadWithCalendar(User, 1);
 		}
