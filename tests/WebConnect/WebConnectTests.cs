@@ -110,10 +110,13 @@ namespace Prisanor.Tests.WebConnect
 			Reply = (m, d) => m == "GetTimeDiff" ? "1.5" : m == "InitTransfer" ? "^0" : m == "GetServerWaitTime" ? "60000|x"
 				: d.Contains("CMD‡‡UpdateAccount") ? "SUCCESS:77" : d.Contains("CMD‡‡CompanyLimit") ? "SUCCESS:10" : "";
 			db.World.Answers["GetDBVersion"] = a => 3535;
+			// The local data has changed since the last upload, so the server is not asked.
+			db.World.Answers["SyncNeededByAccount"] = a => (long)a[0] == 3;
 			using (WC wc = Connected())
 			{
 				Assert.Equal(TimeSpan.FromMilliseconds(1500), wc.GetTimeDiff());
-				Assert.False(wc.SyncAccount(false, false, TimeSpan.Zero));
+				// As 005's Worker calls it.
+				Assert.False(wc.SyncAccount(false, true, TimeSpan.Zero));
 				Assert.Equal(60000, wc.GetServerWaitTime());
 			}
 			Assert.Equal(new[] { "GetTimeDiff", "SubmitCommand UpdateAccount", "InitTransfer", "RequestCommand CompanyList", "RequestCommand UserList",
