@@ -71,6 +71,7 @@ namespace Prisanor.RENNENEX.WebConnect
 			syncGroups = new SyncGroups();
 			syncPostedEmployees = new Prisanor.RENNENEX.Platform.PostedEmployees();
 			syncBlankValues = "";
+			syncQuotas = new Prisanor.RENNENEX.Platform.Quotas();
 			syncScaleSettings = new Prisanor.RENNENEX.Platform.SyncScaleSettings();
 		}
 		
