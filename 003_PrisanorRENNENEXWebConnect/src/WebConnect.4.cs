@@ -17,7 +17,7 @@ namespace Prisanor.RENNENEX.WebConnect
 		{
 			// Stays -1 if any batch is rejected; the catch below rethrows before the return.
 			long retval = -1;
-			long totalupdated = -1;
+			long totalupdated = 0;
 			string theReturn = "";
 			StringBuilder commandsofar = new StringBuilder(60000);
 			Dictionary<int, string> commands = new Dictionary<int, string>();
@@ -59,7 +59,7 @@ namespace Prisanor.RENNENEX.WebConnect
 						entry.StatisticID = delitem.ItemID;
 						entry.EntryDate = delitem.EntryDate;
 						entry.CreateDate = delitem.CreateDate;
-						entry.Period = stat.Period;
+						entry.Period = delitem.Period;
 						entry.StatisticValue = null;
 						entry.Note = "";
 						entry.LastUpdateDate = delitem.LastUpdateDate;
