@@ -461,10 +461,9 @@ namespace Prisanor.RENNENEX.WebConnect
 
                                         if (data[1] != "")
                                         {
-                                            // This parse uses the current culture, unlike
-                                            // GetTimeDiff, which parses with the invariant format;
-                                            // a failed parse leaves the offset at zero.
-                                            double.TryParse(data[1], out dt);
+                                            // This parse uses the invariant format, like
+                                            // GetTimeDiff; a failed parse leaves the offset at zero.
+                                            double.TryParse(data[1], NumberStyles.Any, serverProvider, out dt);
                                             // The seconds are turned into whole milliseconds by
                                             // truncation, so 1.2345 becomes 1234 ms; values beyond
                                             // about 24.8 days overflow int.
@@ -552,11 +551,9 @@ namespace Prisanor.RENNENEX.WebConnect
                                             // positive; a negative or zero offset leaves the
                                             // cut-off at the client's current UTC time.
                                             DateTime earliestTime = DateTime.UtcNow;
-                                            // TimeSpan.Seconds is only the seconds component
-                                            // (0-59), not the total; a 90.5 s offset gives Seconds
-                                            // = 30, and a 120.2 s offset gives 0, so the shift is
-                                            // skipped.
-                                            if (clientServerDiff.Seconds > 0)
+                                            // TotalSeconds is the whole offset, so any positive
+                                            // offset, including whole minutes, shifts the cut-off.
+                                            if (clientServerDiff.TotalSeconds > 0)
                                                 earliestTime = DateTime.UtcNow - clientServerDiff;
 
                                             showmessage("SavingValues", "", "");
@@ -573,7 +570,7 @@ namespace Prisanor.RENNENEX.WebConnect
                                             DateTime stopWaitTime = DateTime.UtcNow.AddSeconds(18);
 
                                             DateTime qUplTime = DateTime.UtcNow;
-                                            if (clientServerDiff.Seconds > 0)
+                                            if (clientServerDiff.TotalSeconds > 0)
                                                 qUplTime = DateTime.UtcNow - clientServerDiff;
 
                                             showmessage("SavingQuotas","","");
@@ -586,7 +583,7 @@ namespace Prisanor.RENNENEX.WebConnect
                                             SyncQuotasToServer();
 
                                             DateTime scaleUplTime = DateTime.UtcNow;
-                                            if (clientServerDiff.Seconds > 0)
+                                            if (clientServerDiff.TotalSeconds > 0)
                                                 scaleUplTime = DateTime.UtcNow - clientServerDiff;
 
                                             showmessage("SavingScales", "", "");
@@ -617,7 +614,7 @@ namespace Prisanor.RENNENEX.WebConnect
                                             if (dbver >= 3500)
                                             {
                                                 DateTime conUplTime = DateTime.UtcNow;
-                                                if (clientServerDiff.Seconds > 0)
+                                                if (clientServerDiff.TotalSeconds > 0)
                                                     conUplTime = DateTime.UtcNow - clientServerDiff;
                                                 showmessage("SavingConditions", "", "");
 
@@ -630,7 +627,7 @@ namespace Prisanor.RENNENEX.WebConnect
                                                 SyncConditionsToServer();
 
                                                 DateTime bpUplTime = DateTime.UtcNow;
-                                                if (clientServerDiff.Seconds > 0)
+                                                if (clientServerDiff.TotalSeconds > 0)
                                                     bpUplTime = DateTime.UtcNow - clientServerDiff;
                                                 showmessage("SavingBattlePlans", "", "");
 
