@@ -432,11 +432,11 @@ namespace Prisanor.RENNENEX.WebConnect
 								{
 									if (localstat.StatisticWebID == syncscale.StatisticID)
 									{
-										// Settings that are missing or carry the SQL Server
-										// minimum date are treated as not loaded and are read from
-										// the database before comparing. Note that a null
-										// ScaleSetting is still dereferenced here.
-										if ((localstat.ScaleSetting == null) || localstat.ScaleSetting.LastUpdateDate <= ProjectConstants.SQL_SERVER_MINIMUM_DATE)
+										// A statistic with no settings object is skipped. Settings
+										// that carry the SQL Server minimum date are treated as not
+										// loaded and are read from the database before comparing.
+										if (localstat.ScaleSetting == null) break;
+										if (localstat.ScaleSetting.LastUpdateDate <= ProjectConstants.SQL_SERVER_MINIMUM_DATE)
 											localstat.ScaleSetting.Load(RequestingUser, localstat);
 										
 										// The server's scales are taken only when they are
