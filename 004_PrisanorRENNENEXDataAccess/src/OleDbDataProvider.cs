@@ -201,6 +201,13 @@ namespace Prisanor.RENNENEX.DataAccess
                 if (disposing)
                 {
                     Console.WriteLine("Not in destructor, OK to reference other objects");
+                    if (_transaction != null)
+                    {
+                        _transaction.Dispose();
+                        _transaction = null;
+                    }
+                    if (_connection != null)
+                        _connection.Dispose();
                     // From here on, Connection returns null. BeginTransaction would then throw
                     // NullReferenceException when it reads the connection state.
                     _connection = null;
@@ -312,7 +319,7 @@ namespace Prisanor.RENNENEX.DataAccess
 
 				// Start a new transaction
 				_transaction = 
-					_connection.BeginTransaction(IsolationLevel.Chaos);
+					_connection.BeginTransaction();
 			}
 
 		}
