@@ -56,7 +56,7 @@ namespace Prisanor.RENNENEX.DataAccess
 				paramList[0].Value = RequestingUserID;
 				paramList[1] = new SqlParameter("@ChangedSinceTime", SqlDbType.DateTime);
 				paramList[1].Value = ChangedSinceTime;
-				paramList[2] = new SqlParameter("@AccountID", SqlDbType.DateTime);
+				paramList[2] = new SqlParameter("@AccountID", SqlDbType.Int);
 				paramList[2].Value = AccountID;
 				// The first result set of the procedure is mapped onto the entry table. Any
 				// further result sets are not mapped to a table here.
