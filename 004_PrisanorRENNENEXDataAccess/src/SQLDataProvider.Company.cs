@@ -132,7 +132,7 @@ namespace Prisanor.RENNENEX.DataAccess
 			parameters[14].Value = Email;
 			parameters[15].Value = Contact;
 			parameters[16].Value = UserID;
-			parameters[17].Value = true;
+			parameters[17].Value = IsActive;
 			parameters[18].Value = CalendarStart;
 			parameters[19].Value = CalendarEnd;
 			parameters[20].Value = DaysOpen;
