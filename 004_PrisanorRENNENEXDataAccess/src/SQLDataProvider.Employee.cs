@@ -426,9 +426,11 @@ namespace Prisanor.RENNENEX.DataAccess
             sqlParameters[1] = new SqlParameter("@EmployeePostHistoryID", SqlDbType.Int);
             sqlParameters[1].Value = EmployeePostHistoryID;
 
-            // Runs through this.Connection with no transaction argument, so it does not take part
-            // in m_transaction the way most methods here do.
-            SqlHelper.ExecuteNonQuery(this.Connection, CommandType.StoredProcedure, "EmployeePostHistoryDelete", sqlParameters);
+            // Uses the open transaction if there is one, like most methods here.
+            if (m_transaction != null)
+                SqlHelper.ExecuteNonQuery(m_transaction, CommandType.StoredProcedure, "EmployeePostHistoryDelete", sqlParameters);
+            else
+                SqlHelper.ExecuteNonQuery(this.Connection, CommandType.StoredProcedure, "EmployeePostHistoryDelete", sqlParameters);
 
             // Always returns 0, whatever the procedure did. Failures surface only as exceptions.
             return returncode;
@@ -444,8 +446,11 @@ namespace Prisanor.RENNENEX.DataAccess
             sqlParameters[1] = new SqlParameter("@EmployeeID", SqlDbType.Int);
             sqlParameters[1].Value = EmployeeID;
 
-            // Also runs through this.Connection only, ignoring any open transaction.
-            SqlHelper.ExecuteNonQuery(this.Connection, CommandType.StoredProcedure, "EmployeePostHistoryDeleteByEmployeeID", sqlParameters);
+            // Also uses the open transaction if there is one.
+            if (m_transaction != null)
+                SqlHelper.ExecuteNonQuery(m_transaction, CommandType.StoredProcedure, "EmployeePostHistoryDeleteByEmployeeID", sqlParameters);
+            else
+                SqlHelper.ExecuteNonQuery(this.Connection, CommandType.StoredProcedure, "EmployeePostHistoryDeleteByEmployeeID", sqlParameters);
         }
 
         public void EmployeePostHistoryDeleteByPostID(long RequestingUserID, long PostID)
@@ -485,20 +490,29 @@ namespace Prisanor.RENNENEX.DataAccess
             string[] tablenames = new string[] { TABLE_POST };
 
             // Three fills of the same procedure, each mapping its first result set into a single
-            // table. Every call runs the procedure again on the plain connection, even when a
-            // transaction is open. Constraints are off so that tables filled in any order do not
+            // table. Every call runs the procedure again, using the open transaction if there is
+            // one. Constraints are off so that tables filled in any order do not
             // trip relations between them.
-            SqlHelper.FillDataset(m_connection, "EmployeePostHistoryGetListByCompanyID", ds, tablenames, sqlParameters);
+            if (m_transaction != null)
+                SqlHelper.FillDataset(m_transaction, "EmployeePostHistoryGetListByCompanyID", ds, tablenames, sqlParameters);
+            else
+                SqlHelper.FillDataset(m_connection, "EmployeePostHistoryGetListByCompanyID", ds, tablenames, sqlParameters);
 
             tablenames = new string[] { TABLE_EMPLOYEE };
 
             // A second execution of the procedure, this time loading TABLE_EMPLOYEE.
-            SqlHelper.FillDataset(m_connection, "EmployeePostHistoryGetListByCompanyID", ds, tablenames, sqlParameters);
+            if (m_transaction != null)
+                SqlHelper.FillDataset(m_transaction, "EmployeePostHistoryGetListByCompanyID", ds, tablenames, sqlParameters);
+            else
+                SqlHelper.FillDataset(m_connection, "EmployeePostHistoryGetListByCompanyID", ds, tablenames, sqlParameters);
 
             tablenames = new string[] { TABLE_EMPLOYEE_POST_HISTORY };
 
             // A third execution, loading TABLE_EMPLOYEE_POST_HISTORY.
-            SqlHelper.FillDataset(m_connection, "EmployeePostHistoryGetListByCompanyID", ds, tablenames, sqlParameters);
+            if (m_transaction != null)
+                SqlHelper.FillDataset(m_transaction, "EmployeePostHistoryGetListByCompanyID", ds, tablenames, sqlParameters);
+            else
+                SqlHelper.FillDataset(m_connection, "EmployeePostHistoryGetListByCompanyID", ds, tablenames, sqlParameters);
             
             return ds;
         }
