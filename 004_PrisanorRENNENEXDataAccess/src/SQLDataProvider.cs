@@ -293,7 +293,11 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[1] = new SqlParameter("@DateSince",SqlDbType.DateTime);
 		paramArr[1].Value = SinceDate;
 
-		object o = SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SyncNeededByAccount", paramArr);
+		object o;
+		if(m_transaction == null)
+			o = SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SyncNeededByAccount", paramArr);
+		else
+			o = SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SyncNeededByAccount", paramArr);
 		// Convert.ToBoolean treats any nonzero numeric result as true; no row leaves the result
 		// false.
 		if(o != null) retval = Convert.ToBoolean(o);
@@ -319,7 +323,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 			s = "UPDATE MBSDBVersion SET AutoSync = 0 WHERE Version Is Not Null";
 		// The row filter matches AutoSyncIsEnabled, so the flag written here is the one read
 		// there. ExecuteScalar is used only to run the update, and its result is ignored.
-		SqlHelper.ExecuteScalar(Connection, CommandType.Text, s);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.Text, s);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.Text, s);
 	}
 
 
@@ -336,7 +343,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[1].Value = AccountID;
 		paramArr[2] = new SqlParameter("@IsSynced", SqlDbType.Bit);
 		paramArr[2].Value = IsSynced;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetAccountIsSyncedFlag", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetAccountIsSyncedFlag", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SetAccountIsSyncedFlag", paramArr);
 	}
 	//-----------------------------------------------------------------------
 	public void SetUserIsSyncedFlag(long RequestingUserID, long TargetUserID, bool IsSynced){
@@ -347,7 +357,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[1].Value = TargetUserID;
 		paramArr[2] = new SqlParameter("@IsSynced", SqlDbType.Bit);
 		paramArr[2].Value = IsSynced;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetUserIsSyncedFlag", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetUserIsSyncedFlag", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SetUserIsSyncedFlag", paramArr);
 	}
 	//-----------------------------------------------------------------------
 	public void SetCompanyIsSyncedFlag(long RequestingUserID, long CompanyID, bool IsSynced){
@@ -358,7 +371,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[1].Value = CompanyID;
 		paramArr[2] = new SqlParameter("@IsSynced", SqlDbType.Bit);
 		paramArr[2].Value = IsSynced;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetCompanyIsSyncedFlag", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetCompanyIsSyncedFlag", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SetCompanyIsSyncedFlag", paramArr);
 	}
 	//------------------------------------------------------------------------
 	public void SetPostIsSyncedFlag(long RequestingUserID, long PostID, bool IsSynced){
@@ -369,7 +385,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[1].Value = PostID;
 		paramArr[2] = new SqlParameter("@IsSynced", SqlDbType.Bit);
 		paramArr[2].Value = IsSynced;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetPostIsSyncedFlag", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetPostIsSyncedFlag", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SetPostIsSyncedFlag", paramArr);
 	}
 	//------------------------------------------------------------------------
 	public void SetEmployeeIsSyncedFlag(long RequestingUserID, long EmployeeID, bool IsSynced){
@@ -380,7 +399,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[1].Value = EmployeeID;
 		paramArr[2] = new SqlParameter("@IsSynced", SqlDbType.Bit);
 		paramArr[2].Value = IsSynced;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetEmployeeIsSyncedFlag", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetEmployeeIsSyncedFlag", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SetEmployeeIsSyncedFlag", paramArr);
 	}
 	//-----------------------------------------------------------------------
 	public void SetStatIsSyncedFlag(long RequestingUserID, long StatisticID, bool IsSynced){
@@ -391,7 +413,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[1].Value = StatisticID;
 		paramArr[2] = new SqlParameter("@IsSynced", SqlDbType.Bit);
 		paramArr[2].Value = IsSynced;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetStatIsSyncedFlag", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetStatIsSyncedFlag", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SetStatIsSyncedFlag", paramArr);
 	}
 	//-----------------------------------------------------------------------
 	public void SetGroupIsSyncedFlag(long RequestingUserID, long GroupID, bool IsSynced){
@@ -402,7 +427,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[1].Value = GroupID;
 		paramArr[2] = new SqlParameter("@IsSynced", SqlDbType.Bit);
 		paramArr[2].Value = IsSynced;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetGroupIsSyncedFlag", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetGroupIsSyncedFlag", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SetGroupIsSyncedFlag", paramArr);
 	}
 	//-----------------------------------------------------------------------
 	public void SetEntryIsSyncedFlag(long RequestingUserID, long StatisticID, DateTime EntryDate, int Period, bool IsSynced){
@@ -418,7 +446,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[3].Value = Period;
 		paramArr[4] = new SqlParameter("@IsSynced", SqlDbType.Bit);
 		paramArr[4].Value = IsSynced;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetEntryIsSyncedFlag", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetEntryIsSyncedFlag", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SetEntryIsSyncedFlag", paramArr);
 	}
 	//-----------------------------------------------------------------------
 	public void SetQuotaIsSyncedFlag(long RequestingUserID, long StatisticID, DateTime EntryDate, int Period, bool IsSynced){
@@ -433,7 +464,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[3].Value = Period;
 		paramArr[4] = new SqlParameter("@IsSynced", SqlDbType.Bit);
 		paramArr[4].Value = IsSynced;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetQuotaIsSyncedFlag", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetQuotaIsSyncedFlag", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SetQuotaIsSyncedFlag", paramArr);
 	}
 	//-----------------------------------------------------------------------
 	public void SetScaleIsSyncedFlag(long RequestingUserID, long StatisticID, bool IsSynced){
@@ -444,7 +478,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[1].Value = StatisticID;
 		paramArr[2] = new SqlParameter("@IsSynced", SqlDbType.Bit);
 		paramArr[2].Value = IsSynced;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetScaleIsSyncedFlag", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SetScaleIsSyncedFlag", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SetScaleIsSyncedFlag", paramArr);
 	}
 	//----------------------------------------------------------------------------
 	public void SyncEndEntrySync(long RequestingUserID, long AccountID, DateTime SyncTime){
@@ -457,7 +494,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		// when sent.
 		paramArr[2] = new SqlParameter("@SyncTime", SqlDbType.DateTime);
 		paramArr[2].Value = SyncTime;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SyncEndEntrySync", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SyncEndEntrySync", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SyncEndEntrySync", paramArr);
 	}
 	//------------------------------------------------------------------------
 	public void SyncEndQuotaSync(long RequestingUserID, long AccountID, DateTime SyncTime){
@@ -468,7 +508,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[1].Value = AccountID;
 		paramArr[2] = new SqlParameter("@SyncTime", SqlDbType.DateTime);
 		paramArr[2].Value = SyncTime;
-		SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SyncEndQuotaSync", paramArr);
+		if(m_transaction == null)
+			SqlHelper.ExecuteScalar(Connection, CommandType.StoredProcedure, "SyncEndQuotaSync", paramArr);
+		else
+			SqlHelper.ExecuteScalar(m_transaction, CommandType.StoredProcedure, "SyncEndQuotaSync", paramArr);
 	}
 
 	//---------------------------------------------------------------
@@ -580,7 +623,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		paramArr[0] = new SqlParameter("@RequestingUserID", SqlDbType.Int);
 		paramArr[0].Value = RequestingUserID;
 		string[] tables = {TABLE_ACCOUNT};
-		SqlHelper.FillDataset(Connection, "AccountGetList", ds, tables, paramArr);
+		if(m_transaction == null)
+			SqlHelper.FillDataset(Connection, "AccountGetList", ds, tables, paramArr);
+		else
+			SqlHelper.FillDataset(m_transaction, "AccountGetList", ds, tables, paramArr);
 		return ds;
 	}
 	//---------------------------------------------------------------
@@ -594,7 +640,10 @@ public partial class SQLDataProvider : IDataProvider, IDisposable {
 		// procedure expects.
 		paramArr[1].Value = RoleID;
 		string[] tables = {TABLE_ACCOUNT};
-		SqlHelper.FillDataset(Connection, "AccountGetListByUserIDRoleID", ds, tables, paramArr);
+		if(m_transaction == null)
+			SqlHelper.FillDataset(Connection, "AccountGetListByUserIDRoleID", ds, tables, paramArr);
+		else
+			SqlHelper.FillDataset(m_transaction, "AccountGetListByUserIDRoleID", ds, tables, paramArr);
 		return ds;
 	}
 }
