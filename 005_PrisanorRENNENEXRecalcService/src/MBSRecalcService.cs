@@ -325,11 +325,13 @@ namespace Prisanor.RENNENEX.RecalcService
 
                             workerThreadsNew[i] = new Thread(readerThreadFunctionCall);
                             workerThreadsNew[i].Start();
-                            while (workerThreadsNew[i].ThreadState != System.Threading.ThreadState.Running);
+                            while ((workerThreadsNew[i].ThreadState & System.Threading.ThreadState.Unstarted) != 0)
+                                Thread.Sleep(1);
                         }
                         else
                         {
                             workersNew[i] = this.arrWorkers[j];
+                            workerThreadsNew[i] = this.workerThreads[j];
                         }
                     }
                 }
