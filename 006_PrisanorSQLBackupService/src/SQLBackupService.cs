@@ -389,11 +389,12 @@ namespace Prisanor.SQLBackupService
 												bool bUseTransactionLog = false;
 
 												using(SqlCommand cmd =
-													new SqlCommand("SELECT recovery_model_desc FROM sys.databases WHERE name = 'mbsdata';", masterCnn))
+													new SqlCommand("SELECT recovery_model_desc FROM sys.databases WHERE name = @dbName;", masterCnn))
 												{
 
+													cmd.Parameters.AddWithValue("@dbName", aDB.Name);
 													object result = cmd.ExecuteScalar();
-													if(result.ToString().ToLower() == "full")
+													if(result != null && result.ToString().ToLower() == "full")
 													{
 														bUseTransactionLog = true;
 													}
@@ -558,7 +559,7 @@ namespace Prisanor.SQLBackupService
 				{
 					cnn.Open();
 
-			        sqlquery = "SELECT * FROM msdb.dbo.backupset b, msdb.dbo.backupmediafamily mf WHERE b.database_name = @dbName AND b.media_set_id = mf.media_set_id";
+			        sqlquery = "SELECT * FROM msdb.dbo.backupset b, msdb.dbo.backupmediafamily mf WHERE b.database_name = @dbName AND b.media_set_id = mf.media_set_id ORDER BY b.backup_finish_date";
 					using(SqlCommand cmd = new SqlCommand(sqlquery, cnn))
 					{
 						cmd.Parameters.AddWithValue("@dbName", theDatabase.Name);
@@ -644,7 +645,7 @@ namespace Prisanor.SQLBackupService
                 files = Directory.GetFiles(backupFolder);
                 foreach (string file in files)
                 {
-                    if (file.Contains("MBSData[") && file.EndsWith("bak"))
+                    if (Path.GetFileName(file).StartsWith(theDatabase.Name + "[", StringComparison.OrdinalIgnoreCase) && file.EndsWith("bak"))
                     {
                         // Age comes from the file's last write time, not from the timestamp in its
                         // name.
