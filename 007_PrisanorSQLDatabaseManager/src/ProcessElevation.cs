@@ -281,7 +281,7 @@ namespace Prisanor.SQLDatabaseManager
                 if (success)
                 {
                     // Return the elevation type
-                    return (TokenElevationType)(int)elevation;
+                    return (TokenElevationType)unchecked((int)elevation.ToInt64());
                 }
                 else return TokenElevationType.TokenElevationTypeDefault;
             }
