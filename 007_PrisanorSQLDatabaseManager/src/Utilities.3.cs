@@ -18,7 +18,7 @@ namespace Prisanor.SQLDatabaseManager
 		/// INSERT INTO DatabaseVersion (Version) VALUES (3520). UpgradeDate is left NULL by this
 		/// insert.
 		/// </summary>
-		private static string sqlUpgradeDBVer = "CREATE TABLE dbo.DatabaseVersion (" + //THIS MUST BE A CREATE TABLE JUST FOR COMPLETE DB UPGRADE (FRESH BACKUPS WITHOUT FULL VERSION UPGRADE OR RESTORE FROM 3.1.1.5 AND EARLIER) SO UPGRADES SHOW v.3.1.1.5.
+		private static string sqlUpgradeDBVer = "IF OBJECT_ID('dbo.DatabaseVersion') IS NULL CREATE TABLE dbo.DatabaseVersion (" + //THIS MUST BE A CREATE TABLE JUST FOR COMPLETE DB UPGRADE (FRESH BACKUPS WITHOUT FULL VERSION UPGRADE OR RESTORE FROM 3.1.1.5 AND EARLIER) SO UPGRADES SHOW v.3.1.1.5.
 																					"Version float NULL," +
 																					"UpgradeDate smalldatetime NULL)" + Environment.NewLine +
 																					"INSERT INTO DatabaseVersion (Version) VALUES ({0})";
@@ -40,15 +40,15 @@ namespace Prisanor.SQLDatabaseManager
 
 		private static string sqlUpgradeDBTo3520_UserEmployeeGetForCompany = "ALTER PROCEDURE [UserEmployee_GetForCompany] (@Company int) AS " +
 																				"SELECT UserEmployee.* FROM UserEmployee INNER JOIN Employees ON UserEmployee.EmployeeID = Employees.ID WHERE Employees.Company = @Company " +
-																				"GO ";
+																				"; ";
 
 		private static string sqlUpgradeDBTo3520_ConditionsLoadForSyncByCompany = "ALTER PROCEDURE [Conditions_LoadForSyncByCompany] (@Company int) AS " +
 																					"SELECT Conditions.* FROM Conditions INNER JOIN TargetLeads ON TargetLeads.ID = Conditions.TargetLeadID INNER JOIN Employees ON TargetLeads.EmployeeID = Employees.ID WHERE Employees.Company = @Company " +
-																					"GO ";
+																					"; ";
 
 		private static string sqlUpgradeDBTo3520_BattlePlansLoadForSyncByCompany = "ALTER PROCEDURE [BattlePlans_LoadForSyncByCompany] (@Company int) AS " +
 																					"SELECT BattlePlans.* FROM BattlePlans INNER JOIN TargetLeads ON TargetLeads.ID = BattlePlans.TargetLeadID INNER JOIN Employees ON TargetLeads.EmployeeID = Employees.ID WHERE Employees.Company = @Company " +
-																					"GO ";
+																					"; ";
 
 		private static string sqlUpgradeDBTo3520_AccountDeactivateForWeb = "CREATE PROCEDURE [Account_DeactivateForWeb] (@UserName varchar(255)) AS " +
 																			"BEGIN " +
@@ -70,7 +70,7 @@ namespace Prisanor.SQLDatabaseManager
 
 		private static string sqlUpgradeDBto3526_TruncateCalc = "TRUNCATE TABLE CalcTasks;" +
 																"TRUNCATE TABLE CalcStates;" +
-																"TRUNCATE TABLE Identity;" +
+																"TRUNCATE TABLE [Identity];" +
 																"TRUNCATE TABLE CalcQueue;" +
 																"TRUNCATE TABLE lngs;";
 		
