@@ -690,7 +690,7 @@ namespace Prisanor.SQLDatabaseManager
 					uiStartSQLBrowserService.Enabled = false;
 
 
-					if (s != null)
+					if (IsServiceInstalled(s))
 					{
 						switch (s.Status)
 						{
@@ -739,6 +739,19 @@ namespace Prisanor.SQLDatabaseManager
 
 					}
 				}
+			}
+		}
+
+		private static bool IsServiceInstalled(ServiceController s)
+		{
+			try
+			{
+				ServiceControllerStatus status = s.Status;
+				return true;
+			}
+			catch (InvalidOperationException)
+			{
+				return false;
 			}
 		}
 
@@ -1118,9 +1131,10 @@ namespace Prisanor.SQLDatabaseManager
 					{
 						s.Start();
 
-						// WaitForStatus has no timeout here, so the UI blocks until the service
-						// reaches the state. The same holds for the other service buttons.
-						s.WaitForStatus(ServiceControllerStatus.Running);
+						// The UI blocks while the service changes state, and an error is shown if it
+						// has not reached the state within 30 seconds. The same holds for the other
+						// service buttons.
+						s.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
 
 						s.Refresh();
 					}
@@ -1146,7 +1160,7 @@ namespace Prisanor.SQLDatabaseManager
 					{
 						s.Stop();
 
-						s.WaitForStatus(ServiceControllerStatus.Stopped);
+						s.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
 
 						s.Refresh();
 					}
@@ -1172,7 +1186,7 @@ namespace Prisanor.SQLDatabaseManager
 					{
 						s.Pause();
 
-						s.WaitForStatus(ServiceControllerStatus.Paused);
+						s.WaitForStatus(ServiceControllerStatus.Paused, TimeSpan.FromSeconds(30));
 
 						s.Refresh();
 					}
@@ -1198,7 +1212,7 @@ namespace Prisanor.SQLDatabaseManager
 					{
 						s.Continue();
 
-						s.WaitForStatus(ServiceControllerStatus.Running);
+						s.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
 
 						s.Refresh();
 
@@ -1231,14 +1245,14 @@ namespace Prisanor.SQLDatabaseManager
 						// refreshed afterwards.
 						s.Stop();
 
-						s.WaitForStatus(ServiceControllerStatus.Stopped);
+						s.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
 
 						try
 						{
 
 							s.Start();
 
-							s.WaitForStatus(ServiceControllerStatus.Running);
+							s.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
 
 							s.Refresh();
 						}
@@ -1360,8 +1374,9 @@ namespace Prisanor.SQLDatabaseManager
 
 		private void uiCheckSAUserEnabled_CheckedChanged(object sender, EventArgs e)
 		{
-			// Toggling the checkbox enables Save even when the passwords do not match.
-			this.uiSaveSAUserSettings.Enabled = true;
+			// Toggling the checkbox enables Save only when both password boxes hold the same
+			// non-empty text.
+			this.uiSaveSAUserSettings.Enabled = editBoxSAPassword1.Text != "" && editBoxSAPassword1.Text == editBoxSAPassword2.Text;
 		}
 
 		private void editBoxSAPassword1_TextChanged(object sender, EventArgs e)
