@@ -68,7 +68,23 @@ namespace Prisanor.SQLDatabaseManager
 
             // The header is read by the server, so the path must be reachable from the server
             // machine, not only from this client.
-            DataTable dataTable = dbRestore.ReadBackupHeader(sqlServer);
+            DataTable dataTable;
+            try
+            {
+                dataTable = dbRestore.ReadBackupHeader(sqlServer);
+            }
+            catch (Exception ex)
+            {
+                backupType = "";
+                backupHasCheckSum = false;
+                lblFileInfo.Text = "";
+                uiRadioRestoreDatabaseBackup.Enabled = false;
+                uiRadioRestoreTransactionLogBackup.Enabled = false;
+                uiCheckRecovery.Enabled = false;
+                uiRestore.Enabled = false;
+                MessageBox.Show(ex.Message);
+                return;
+            }
 
 
             // The header holds one row per backup set in the file. Every row's details are
