@@ -298,9 +298,9 @@ namespace Prisanor.SQLDatabaseManager
                     // drops those users.
                     sqlstring += "UPDATE SiteLog SET SignOutTime = @SignOutTime, SignOutReason = N'Database moved to Single User Mode' WHERE (SignOutTime Is Null)";
                     command = new SqlCommand(sqlstring, DBConnection);
-                    // The time is sent as text in the client's local format, not as a DateTime, so
-                    // the server has to be able to convert that format.
-                    command.Parameters.AddWithValue("@SignOutTime", DateTime.Now.ToString());
+                    // The time is sent as a DateTime, so the server does not have to convert a
+                    // text format.
+                    command.Parameters.AddWithValue("@SignOutTime", DateTime.Now);
                     command.ExecuteNonQuery();
                     command.Dispose();
                     // ROLLBACK AFTER 30 lets other sessions run for up to 30 seconds before their
@@ -377,7 +377,7 @@ namespace Prisanor.SQLDatabaseManager
                     // restricted-user mode.
                     sqlstring += "UPDATE SiteLog SET SignOutTime = @SignOutTime, SignOutReason = N'Database moved to Single User Mode' WHERE (SignOutTime Is Null)";
                     command = new SqlCommand(sqlstring, DBConnection);
-                    command.Parameters.AddWithValue("@SignOutTime", DateTime.Now.ToString());
+                    command.Parameters.AddWithValue("@SignOutTime", DateTime.Now);
                     command.ExecuteNonQuery();
                     command.Dispose();
                     // RESTRICTED_USER lets only privileged logins stay connected. Everyone else
@@ -544,10 +544,9 @@ namespace Prisanor.SQLDatabaseManager
                                 {
                                     // The clean-up removes every .MDoc file in the new folder,
                                     // which the earlier check guaranteed was free of them, so only
-                                    // copies made here are deleted. After a failed copy,
-                                    // mDocFolder is still set to the new folder and the
-                                    // transaction is committed, even though the database row was
-                                    // not changed.
+                                    // copies made here are deleted. After a failed copy, the
+                                    // transaction is rolled back and mDocFolder keeps the old
+                                    // folder.
                                     string[] removeFiles = Directory.GetFiles(newFolder, "*.MDoc", SearchOption.TopDirectoryOnly);
                                     if (removeFiles.Length > 0)
                                     {
@@ -556,7 +555,7 @@ namespace Prisanor.SQLDatabaseManager
                                             File.Delete(removeFiles[i]);
                                         }
                                     }
-
+                                    throw new ApplicationException(lastErrorMessage);
                                 }
                                 else
                                 {
@@ -574,11 +573,17 @@ namespace Prisanor.SQLDatabaseManager
                                         Application.DoEvents();
                                         for (int i = 0; i < oldFilesArray.Length; i++)
                                         {
-                                            // If a delete fails, the exception goes to the catch
-                                            // below and the transaction is rolled back, so the
-                                            // stored path returns to the old folder while the old
-                                            // files are already partly deleted.
-                                            File.Delete(oldFilesArray[i]);
+                                            // If a delete fails, the error is kept and the other
+                                            // old files are still deleted, so the stored path stays
+                                            // on the new folder, which holds every copy.
+                                            try
+                                            {
+                                                File.Delete(oldFilesArray[i]);
+                                            }
+                                            catch (Exception ex)
+                                            {
+                                                lastErrorMessage = Utilities.ExceptionToString(ex);
+                                            }
                                         }
                                         frmI.AppendText(LocalizationFunctions.GetLocalizedText(Program.LanguageID, "Common", "Done"), false);
                                     }
