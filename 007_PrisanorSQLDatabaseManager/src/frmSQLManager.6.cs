@@ -45,7 +45,7 @@ namespace Prisanor.SQLDatabaseManager
                             uiRestoreToPoint.Enabled = Program.IsComputerAdmin;
                         }
 
-                        string sql = "SELECT * FROM msdb.dbo.backupset b, msdb.dbo.backupmediafamily mf WHERE b.database_name = @dbName AND b.media_set_id = mf.media_set_id";
+                        string sql = "SELECT * FROM msdb.dbo.backupset b, msdb.dbo.backupmediafamily mf WHERE b.database_name = @dbName AND b.media_set_id = mf.media_set_id ORDER BY b.backup_finish_date";
                         // The query runs on the connection already held by SMO, so no second login
                         // is needed.
                         SqlDataAdapter sqlAdapter = new SqlDataAdapter(sql, mServerConnection.SqlConnectionObject);
@@ -289,7 +289,7 @@ namespace Prisanor.SQLDatabaseManager
                     string cmd = "USE [" + Program.DBName.Replace("]", "]]") + "]\r\n";
                     cmd += "UPDATE SiteLog SET SignOutTime = @signOutTime, SignOutReason = N'Database moved to Single User Mode' WHERE (SignOutTime Is Null)";
                     sqlCommand = new SqlCommand(cmd, sqlConn);
-                    sqlCommand.Parameters.AddWithValue("@signOutTime", DateTime.Now.ToString());
+                    sqlCommand.Parameters.AddWithValue("@signOutTime", DateTime.Now);
                     sqlCommand.ExecuteNonQuery();
                     sqlCommand.Dispose();
                     sqlCommand = new SqlCommand(string.Format("ALTER DATABASE [{0}] SET RESTRICTED_USER WITH ROLLBACK AFTER 30", Program.DBName.Replace("]", "]]")), sqlConn);
@@ -552,7 +552,7 @@ namespace Prisanor.SQLDatabaseManager
                     string cmd = "USE [" + Program.DBName.Replace("]", "]]") + "]\r\n";
                     cmd += "UPDATE SiteLog SET SignOutTime = @signOutTime, SignOutReason = N'Database moved to Single User Mode' WHERE (SignOutTime Is Null)";
                     sqlCommand = new SqlCommand(cmd, sqlConn);
-                    sqlCommand.Parameters.AddWithValue("@signOutTime", DateTime.Now.ToString());
+                    sqlCommand.Parameters.AddWithValue("@signOutTime", DateTime.Now);
                     sqlCommand.ExecuteNonQuery();
                     infoForm.AppendText(string.Format(Prisanor.RENNENEX.Localization.LocalizationFunctions.GetLocalizedText(Program.LanguageID, Program.ModuleName, "DatabaseRestored"), Program.DBName), true);
                 }
