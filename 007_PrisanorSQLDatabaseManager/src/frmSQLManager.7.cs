@@ -218,7 +218,7 @@ namespace Prisanor.SQLDatabaseManager
 			try
 			{
 				this.mServiceControllerBackupService.Start();
-				this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running);
+				this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
 				this.mServiceControllerBackupService.Refresh();
 				SetupServiceControlButtons();
 			}
@@ -233,7 +233,7 @@ namespace Prisanor.SQLDatabaseManager
 			try
 			{
 				this.mServiceControllerBackupService.Stop();
-				this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
+				this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
 				this.mServiceControllerBackupService.Refresh();
 				SetupServiceControlButtons();
 			}
@@ -248,7 +248,7 @@ namespace Prisanor.SQLDatabaseManager
 			try
 			{
 				this.mServiceControllerBackupService.Pause();
-				this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Paused);
+				this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Paused, TimeSpan.FromSeconds(30));
 				this.mServiceControllerBackupService.Refresh();
 				SetupServiceControlButtons();
 			}
@@ -263,7 +263,7 @@ namespace Prisanor.SQLDatabaseManager
 			try
 			{
 				this.mServiceControllerBackupService.Continue();
-				this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running);
+				this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
 				this.mServiceControllerBackupService.Refresh();
 				SetupServiceControlButtons();
 			}
@@ -278,11 +278,11 @@ namespace Prisanor.SQLDatabaseManager
 			try
 			{
 				this.mServiceControllerBackupService.Stop();
-				this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
+				this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
 				try
 				{
 					this.mServiceControllerBackupService.Start();
-					this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running);
+					this.mServiceControllerBackupService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
 					this.mServiceControllerBackupService.Refresh();
 					SetupServiceControlButtons();
 				}
@@ -333,12 +333,12 @@ namespace Prisanor.SQLDatabaseManager
                     if (SQLService != null)
                     {
                         SQLService.Stop();
-                        SQLService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
+                        SQLService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
                         uiGroupSQLServer.Text = LocalizationFunctions.GetLocalizedText(Program.LanguageID, Program.ModuleName, "SQLServerStopped");
                         Application.DoEvents();
 
                         SQLService.Start();
-                        SQLService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running);
+                        SQLService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                         uiGroupSQLServer.Text = LocalizationFunctions.GetLocalizedText(Program.LanguageID, Program.ModuleName, "SQLServerRunning");
 
                         OpenSQLServerConnection();
