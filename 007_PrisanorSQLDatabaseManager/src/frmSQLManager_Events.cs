@@ -480,6 +480,8 @@ namespace Prisanor.SQLDatabaseManager
                 BuildConnectionData();
                 BuildBackupProperties();
 
+                try
+                {
                 UIServerItem uiServerItem = mUIServerList.Find(Program.ServerName);
                 if (uiServerItem != null)
                 {
@@ -501,6 +503,12 @@ namespace Prisanor.SQLDatabaseManager
                     // mSQLServer is used here without a null check. This relies on
                     // OpenSQLServerConnection having set it before starting timerConnection.
                     editBoxBackupFolder.Text = mSQLServer.BackupDirectory;
+                }
+                }
+                catch (System.Exception ex)
+                {
+                    string exception = Utilities.ExceptionToString(ex);
+                    DisplayMessageBox(LocalizationFunctions.GetLocalizedText(Program.LanguageID, Program.ModuleName, "Error"), exception, true, false, false, false, false, false, frmMessageBox.DefaultButtonType.Ok);
                 }
 
                 this.Cursor = Cursors.Arrow;
@@ -649,6 +657,7 @@ namespace Prisanor.SQLDatabaseManager
                             {
                                 string exception = Utilities.ExceptionToString(ex);
                                 DisplayMessageBox(LocalizationFunctions.GetLocalizedText(Program.LanguageID, Program.ModuleName, "Error"), exception, true, false, false, false, false, false, frmMessageBox.DefaultButtonType.Ok);
+                                throw;
                             }
                             finally
                             {
