@@ -130,11 +130,14 @@ namespace Prisanor.RENNENEX.Platform
         public void Load(User RequestingUser, Post ParentPost, bool GetOnlyOpen)
         {
             // Clears before the argument check, so a null ParentPost still leaves the list empty.
-            // Unlike the other loaders, this one neither skips a null RequestingUser nor falls
-            // back to the user's provider, so both must already be set.
+            // Unlike the other loaders, this one does not skip a null RequestingUser, so it must
+            // already be set; a missing provider falls back to the user's.
             this.Clear();
             if (ParentPost == null)
                 throw new ArgumentNullException("BattlePlans.Load: ParentPost was null");
+
+            if (this.myDataProvider == null)
+                this.myDataProvider = RequestingUser.myDataProvider;
 
             dsBattlePlan ds = myDataProvider.BattlePlanGetListByPostID(RequestingUser.UserID, ParentPost.PostID, GetOnlyOpen);
 
