@@ -319,8 +319,10 @@ namespace Prisanor.RENNENEX.Platform
 					string msg = "all the combinationGraphMembers are null.";
 					throw new ApplicationException(msg);
 				}
-				if (m_combinationGraphSettings.CombinationGraphMember1.Statistic == null && m_combinationGraphSettings.CombinationGraphMember2.Statistic == null
-					&& m_combinationGraphSettings.CombinationGraphMember3.Statistic == null && m_combinationGraphSettings.CombinationGraphMember4.Statistic == null)
+				if ((m_combinationGraphSettings.CombinationGraphMember1 == null || m_combinationGraphSettings.CombinationGraphMember1.Statistic == null)
+					&& (m_combinationGraphSettings.CombinationGraphMember2 == null || m_combinationGraphSettings.CombinationGraphMember2.Statistic == null)
+					&& (m_combinationGraphSettings.CombinationGraphMember3 == null || m_combinationGraphSettings.CombinationGraphMember3.Statistic == null)
+					&& (m_combinationGraphSettings.CombinationGraphMember4 == null || m_combinationGraphSettings.CombinationGraphMember4.Statistic == null))
 				{
 					string msg = "all the combinationGraphMembers' statistics are null. Was the statistic loaded properly?";
 					throw new ApplicationException(msg);
@@ -330,7 +332,7 @@ namespace Prisanor.RENNENEX.Platform
 				Statistic s = null;
 
 				// Combination Member 1
-				if (m_combinationGraphSettings.CombinationGraphMember1.Statistic != null)
+				if (m_combinationGraphSettings.CombinationGraphMember1 != null && m_combinationGraphSettings.CombinationGraphMember1.Statistic != null)
 					s = m_combinationGraphSettings.CombinationGraphMember1.Statistic;
 				// Only statistics with a positive ID are taken, and the Contains check keeps each
 				// one from being added or expanded twice.
@@ -348,7 +350,7 @@ namespace Prisanor.RENNENEX.Platform
 					}
 
 				// Combination Member 2
-				if (m_combinationGraphSettings.CombinationGraphMember2.Statistic != null)
+				if (m_combinationGraphSettings.CombinationGraphMember2 != null && m_combinationGraphSettings.CombinationGraphMember2.Statistic != null)
 					s = m_combinationGraphSettings.CombinationGraphMember2.Statistic;
 				if (s != null && s.StatisticID > 0)
 					if (!ParentCollection.Contains(s))
@@ -362,7 +364,7 @@ namespace Prisanor.RENNENEX.Platform
 					}
 
 				// Combination Member 3
-				if (m_combinationGraphSettings.CombinationGraphMember3.Statistic != null)
+				if (m_combinationGraphSettings.CombinationGraphMember3 != null && m_combinationGraphSettings.CombinationGraphMember3.Statistic != null)
 					s = m_combinationGraphSettings.CombinationGraphMember3.Statistic;
 				if (s != null && s.StatisticID > 0)
 					if (!ParentCollection.Contains(s))
@@ -376,7 +378,7 @@ namespace Prisanor.RENNENEX.Platform
 					}
 
 				// Combination Member 4
-				if (m_combinationGraphSettings.CombinationGraphMember4.Statistic != null)
+				if (m_combinationGraphSettings.CombinationGraphMember4 != null && m_combinationGraphSettings.CombinationGraphMember4.Statistic != null)
 					s = m_combinationGraphSettings.CombinationGraphMember4.Statistic;
 				if (s != null && s.StatisticID > 0)
 					if (!ParentCollection.Contains(s))
