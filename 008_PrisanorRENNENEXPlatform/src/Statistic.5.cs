@@ -406,10 +406,10 @@ namespace Prisanor.RENNENEX.Platform
 						xmlTool.WriteAttributeString("scale", "User");
 
 					// decimal.ToString() follows the current thread culture and keeps trailing
-					// zeros. So 1.50M is written as "1.50" under one culture and "1,50" under
-					// another.
-					xmlTool.WriteAttributeString("top", m_top.ToString());
-					xmlTool.WriteAttributeString("bottom", m_bottom.ToString());
+					// zeros. The invariant culture is passed, so 1.50M is written as "1.50"
+					// under every culture.
+					xmlTool.WriteAttributeString("top", m_top.ToString(System.Globalization.CultureInfo.InvariantCulture));
+					xmlTool.WriteAttributeString("bottom", m_bottom.ToString(System.Globalization.CultureInfo.InvariantCulture));
 					// UnitsPerYDivision and Viable are never written to the chart XML.
 					xmlTool.WriteAttributeString("div", this.VerticalDivisions.ToString());
 				}
