@@ -107,7 +107,8 @@ namespace Prisanor.Tests.WebConnect
 		[Fact]
 		public void AutoSyncConnectsGetsTheTimeDifferenceAndSyncsTheAccount()
 		{
-			Reply = (m, d) => m == "GetTimeDiff" ? "1.5" : m == "InitTransfer" ? "^0" : m == "GetServerWaitTime" ? "60000|x"
+			// The server's clock is two minutes behind.
+			Reply = (m, d) => m == "GetTimeDiff" ? "1.5" : m == "InitTransfer" ? "^120" : m == "GetServerWaitTime" ? "60000|x"
 				: d.Contains("CMD‡‡UpdateAccount") ? "SUCCESS:77" : d.Contains("CMD‡‡CompanyLimit") ? "SUCCESS:10" : "";
 			db.World.Answers["GetDBVersion"] = a => 3535;
 			// The local data has changed since the last upload, so the server is not asked.
@@ -116,7 +117,11 @@ namespace Prisanor.Tests.WebConnect
 			{
 				Assert.Equal(TimeSpan.FromMilliseconds(1500), wc.GetTimeDiff());
 				// As 005's Worker calls it.
+				DateTime start = DateTime.UtcNow;
 				Assert.False(wc.SyncAccount(false, true, TimeSpan.Zero));
+				// Values changed on the server are asked for up to the server's own time.
+				DateTime before = DateTime.Parse(sent.Find(s => s.Contains("CMD‡‡GetChangedValues")).Split(new[] { "BT‡‡" }, 0)[1]);
+				Assert.InRange(before, start.AddSeconds(-121), DateTime.UtcNow.AddSeconds(-119));
 				Assert.Equal(60000, wc.GetServerWaitTime());
 			}
 			Assert.Equal(new[] { "GetTimeDiff", "SubmitCommand UpdateAccount", "InitTransfer", "RequestCommand CompanyList", "RequestCommand UserList",
@@ -127,6 +132,28 @@ namespace Prisanor.Tests.WebConnect
 			Assert.StartsWith("InitTransfer Init§§AU‡‡cAB3AA==§§AWID‡‡77§§UN‡‡§§T‡‡", sent[2]);
 			Assert.Single(db.World.CallsOf("SetLastUploadTime"));
 			Assert.Single(db.World.CallsOf("DeletedItemSetSynced"));
+		}
+
+		[Fact]
+		public void ValueUploadCountsEverySavedValueAndBlanksADeletedValueInItsOwnPeriod()
+		{
+			Reply = (m, d) => "SUCCESS:2";
+			db.World.Stat(1, Statistic.StatGraphType.Standard, Statistic.StatPeriodType.Daily, true, "EnableWebAccess", true, "StatisticWebID", 500, "IsActive", true);
+			db.World.Company.SetCompanyEnableWebAccess(db.World.User, true);
+			db.World.Company.StatisticsAll.Add(db.World.Load(1));
+			Companies companies = new Companies();
+			((System.Collections.IList)companies).Add(db.World.Company);
+			dsEntry changed = new dsEntry();
+			PlatformWorld.Row(changed.Entry, "StatisticID", 1, "EntryDate", new DateTime(2024, 3, 5), "Period", (byte)Statistic.StatPeriodType.Daily, "EntryValue", 4m);
+			db.World.Answers["EntriesGetNotSynced"] = a => changed;
+			dsDeletedItem deleted = new dsDeletedItem();
+			PlatformWorld.Row(deleted.DeletedItem, "ItemID", 1, "EntryDate", new DateTime(2024, 3, 10), "Period", (int)Statistic.StatPeriodType.Weekly);
+			db.World.Answers["DeletedItemGetItemsNotSynced"] = a => deleted;
+			using (WC wc = Connected())
+				Assert.Equal(2, wc.UpdateValuesSync(companies, DateTime.MinValue));
+			Assert.Contains("SID‡‡500§§SCID‡‡1§§VD‡‡2024-03-05 00:00:00.000§§CD‡‡", sent[0]);
+			// A weekly value of a daily statistic is deleted as a weekly value.
+			Assert.EndsWith("SID‡‡500§§SCID‡‡1§§VD‡‡2024-03-10 00:00:00.000§§P‡‡2§§V‡‡", sent[0]);
 		}
 
 		[Fact]
