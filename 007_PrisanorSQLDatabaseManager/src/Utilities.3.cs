@@ -210,34 +210,34 @@ namespace Prisanor.SQLDatabaseManager
 		public static void UpgradeDatabaseTo3520(string ServerName)
 		{
 			string sqlUpgradeDBVersion = "";
-			using (SqlConnection converter = new SqlConnection(sqlConnectMBSData + ServerName))
+			using (SqlConnection sqlDataConnection = new SqlConnection(sqlConnectMBSData + ServerName))
 			{
 				//Upgrades
-				converter.Open();
+				sqlDataConnection.Open();
 
-				using (SqlTransaction sqlTrans = converter.BeginTransaction())
+				using (SqlTransaction sqlTrans = sqlDataConnection.BeginTransaction())
 				{
 					try
 					{
 						SqlCommand objSQLCommand;
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3520_UserEmployeeGetForCompany, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3520_UserEmployeeGetForCompany, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3520_ConditionsLoadForSyncByCompany, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3520_ConditionsLoadForSyncByCompany, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3520_BattlePlansLoadForSyncByCompany, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3520_BattlePlansLoadForSyncByCompany, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3520_AccountDeactivateForWeb, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3520_AccountDeactivateForWeb, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3520_Permissions, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3520_Permissions, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
 						//Update Database Version number
 						sqlUpgradeDBVersion = string.Format(sqlUpgradeDBVer, "3520");
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBVersion, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBVersion, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
 						// Commit happens only after the version row is inserted, so the schema
@@ -254,15 +254,15 @@ namespace Prisanor.SQLDatabaseManager
 				}
 			}
 			//Need to do second connection to Transact SQL for setting optimizations since these cannot be done within a transaction.
-			using (SqlConnection converter = new SqlConnection(sqlConnectMBSData + ServerName))
+			using (SqlConnection sqlDataConnection = new SqlConnection(sqlConnectMBSData + ServerName))
 			{
 				//Upgrades
-				converter.Open();
+				sqlDataConnection.Open();
 
 				// This runs only after the upgrade transaction has committed, so a failure here
 				// still leaves the new version row recorded. Running it again is harmless because
 				// the script checks IsAutoClose first.
-				using (SqlCommand objSQLCommand = new SqlCommand(sqlUpgradeDBTo3115_AutoCloseOFF, converter))
+				using (SqlCommand objSQLCommand = new SqlCommand(sqlUpgradeDBTo3115_AutoCloseOFF, sqlDataConnection))
 				{
 					try
 					{
@@ -284,39 +284,39 @@ namespace Prisanor.SQLDatabaseManager
 		public static void UpgradeDatabaseTo3526(string ServerName)
 		{
 			string sqlUpgradeDBVersion = "";
-			using (SqlConnection converter = new SqlConnection(sqlConnectMBSData + ServerName))
+			using (SqlConnection sqlDataConnection = new SqlConnection(sqlConnectMBSData + ServerName))
 			{
 				//Upgrades
-				converter.Open();
+				sqlDataConnection.Open();
 
-				using (SqlTransaction sqlTrans = converter.BeginTransaction())
+				using (SqlTransaction sqlTrans = sqlDataConnection.BeginTransaction())
 				{
 					try
 					{
 						SqlCommand objSQLCommand;
 						// The truncates come first in the transaction. TRUNCATE is logged in SQL
 						// Server, so a later failure rolls these tables back as well.
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBto3526_TruncateCalc, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBto3526_TruncateCalc, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3526_CalculationQueueStatisticSequenceField, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3526_CalculationQueueStatisticSequenceField, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3526_AddFieldToCalculationQueueStatisticIndex, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3526_AddFieldToCalculationQueueStatisticIndex, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3526_CalculationQueueStatisticSet, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3526_CalculationQueueStatisticSet, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3526_CalculationQueueStatisticGetListByQueueID, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3526_CalculationQueueStatisticGetListByQueueID, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3526_Permissions, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3526_Permissions, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
 						//Update Database Version number
 						sqlUpgradeDBVersion = string.Format(sqlUpgradeDBVer, "3526");
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBVersion, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBVersion, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
 						sqlTrans.Commit();
@@ -329,12 +329,12 @@ namespace Prisanor.SQLDatabaseManager
 				}
 			}
 			//Need to do second connection to Transact SQL for setting optimizations since these cannot be done within a transaction.
-			using (SqlConnection converter = new SqlConnection(sqlConnectMBSData + ServerName))
+			using (SqlConnection sqlDataConnection = new SqlConnection(sqlConnectMBSData + ServerName))
 			{
 				//Upgrades
-				converter.Open();
+				sqlDataConnection.Open();
 
-				using (SqlCommand objSQLCommand = new SqlCommand(sqlUpgradeDBTo3115_AutoCloseOFF, converter))
+				using (SqlCommand objSQLCommand = new SqlCommand(sqlUpgradeDBTo3115_AutoCloseOFF, sqlDataConnection))
 				{
 					try
 					{
@@ -355,9 +355,9 @@ namespace Prisanor.SQLDatabaseManager
 		public static void UpgradeDatabaseTo3530(string ServerName)
 		{
 			string sqlUpgradeDBVersion = "";
-			using (SqlConnection converter = new SqlConnection(sqlConnectMBSData + ServerName))
+			using (SqlConnection sqlDataConnection = new SqlConnection(sqlConnectMBSData + ServerName))
 			{
-				converter.Open();
+				sqlDataConnection.Open();
 
 				try
 				{
@@ -365,7 +365,7 @@ namespace Prisanor.SQLDatabaseManager
 					// This step uses its own connection with no transaction and runs before the
 					// upgrade transaction. The recovery model therefore stays changed even if the
 					// later steps roll back.
-					using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3530_SetRecoverySimple, converter))
+					using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3530_SetRecoverySimple, sqlDataConnection))
 						objSQLCommand.ExecuteScalar();
 				}
 				catch (Exception err)
@@ -374,25 +374,25 @@ namespace Prisanor.SQLDatabaseManager
 				}
 			}
 
-			using (SqlConnection converter = new SqlConnection(sqlConnectMBSData + ServerName))
+			using (SqlConnection sqlDataConnection = new SqlConnection(sqlConnectMBSData + ServerName))
 			{
 				//Upgrades
-				converter.Open();
+				sqlDataConnection.Open();
 
-				using (SqlTransaction sqlTrans = converter.BeginTransaction())
+				using (SqlTransaction sqlTrans = sqlDataConnection.BeginTransaction())
 				{
 					try
 					{
 						SqlCommand objSQLCommand;
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3530_NoteSet, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3530_NoteSet, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3530_Permissions, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3530_Permissions, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
 						//Update Database Version number
 						sqlUpgradeDBVersion = string.Format(sqlUpgradeDBVer, "3531");
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBVersion, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBVersion, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
 						sqlTrans.Commit();
@@ -405,12 +405,12 @@ namespace Prisanor.SQLDatabaseManager
 				}
 			}
 			//Need to do second connection to Transact SQL for setting optimizations since these cannot be done within a transaction.
-			using (SqlConnection converter = new SqlConnection(sqlConnectMBSData + ServerName))
+			using (SqlConnection sqlDataConnection = new SqlConnection(sqlConnectMBSData + ServerName))
 			{
 				//Upgrades
-				converter.Open();
+				sqlDataConnection.Open();
 
-				using (SqlCommand objSQLCommand = new SqlCommand(sqlUpgradeDBTo3115_AutoCloseOFF, converter))
+				using (SqlCommand objSQLCommand = new SqlCommand(sqlUpgradeDBTo3115_AutoCloseOFF, sqlDataConnection))
 				{
 					try
 					{
@@ -435,33 +435,33 @@ namespace Prisanor.SQLDatabaseManager
 
 			// This opens and immediately closes a connection, so a connection failure surfaces
 			// before any transaction is started.
-			using (SqlConnection converter = new SqlConnection(sqlConnectMBSData + ServerName))
+			using (SqlConnection sqlDataConnection = new SqlConnection(sqlConnectMBSData + ServerName))
 			{
-				converter.Open();
+				sqlDataConnection.Open();
 			}
 
-			using (SqlConnection converter = new SqlConnection(sqlConnectMBSData + ServerName))
+			using (SqlConnection sqlDataConnection = new SqlConnection(sqlConnectMBSData + ServerName))
 			{
 				//Upgrades
-				converter.Open();
+				sqlDataConnection.Open();
 
-				using (SqlTransaction sqlTrans = converter.BeginTransaction())
+				using (SqlTransaction sqlTrans = sqlDataConnection.BeginTransaction())
 				{
 					try
 					{
 						SqlCommand objSQLCommand;
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3535_DeletedItemSetSynced, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3535_DeletedItemSetSynced, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3535_DeletedItemGetItemsNotSynced, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3535_DeletedItemGetItemsNotSynced, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3535_Permissions, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBTo3535_Permissions, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
 						//Update Database Version number
 						sqlUpgradeDBVersion = string.Format(sqlUpgradeDBVer, "3535");
-						using (objSQLCommand = new SqlCommand(sqlUpgradeDBVersion, converter, sqlTrans))
+						using (objSQLCommand = new SqlCommand(sqlUpgradeDBVersion, sqlDataConnection, sqlTrans))
 							objSQLCommand.ExecuteNonQuery();
 
 						sqlTrans.Commit();
@@ -475,12 +475,12 @@ namespace Prisanor.SQLDatabaseManager
 			}
 
 			//Need to do second connection to Transact SQL for setting optimizations since these cannot be done within a transaction.
-			using (SqlConnection converter = new SqlConnection(sqlConnectMBSData + ServerName))
+			using (SqlConnection sqlDataConnection = new SqlConnection(sqlConnectMBSData + ServerName))
 			{
 				//Upgrades
-				converter.Open();
+				sqlDataConnection.Open();
 
-				using (SqlCommand objSQLCommand = new SqlCommand(sqlUpgradeDBTo3115_AutoCloseOFF, converter))
+				using (SqlCommand objSQLCommand = new SqlCommand(sqlUpgradeDBTo3115_AutoCloseOFF, sqlDataConnection))
 				{
 					try
 					{
