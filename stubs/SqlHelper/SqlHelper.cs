@@ -1,6 +1,6 @@
 // SqlHelper: a small working replacement for Microsoft's Data Access Application Block
 // (Microsoft.ApplicationBlocks.Data), which no package registry serves. It holds only the overloads
-// the data provider (004_PrisanorRENNENEXDataAccess) calls, and runs each command on SQL Server
+// the data provider (Prisanor.RENNENEX.DataAccess) calls, and runs each command on SQL Server
 // through System.Data.SqlClient.
 using System;
 using System.Data;

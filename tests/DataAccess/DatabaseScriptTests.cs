@@ -27,7 +27,7 @@ namespace Prisanor.Tests.DataAccess
 			string root = Root();
 			IList<ParseError> errors;
 			TSqlScript script;
-			using (StreamReader reader = new StreamReader(Path.Combine(root, "007_PrisanorSQLDatabaseManager", "Scripts", "CreateRENNENEXDatabase.sql")))
+			using (StreamReader reader = new StreamReader(Path.Combine(root, "Prisanor.SQLDatabaseManager", "Scripts", "CreateRENNENEXDatabase.sql")))
 				script = (TSqlScript)new TSql110Parser(true).Parse(reader, out errors);
 			Assert.Empty(errors.Select(e => e.Line + ": " + e.Message));
 
@@ -36,7 +36,7 @@ namespace Prisanor.Tests.DataAccess
 
 			// Each provider method: the procedure its SqlHelper calls name and the SqlParameters it makes.
 			HashSet<string> called = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-			foreach (string file in Directory.GetFiles(Path.Combine(root, "004_PrisanorRENNENEXDataAccess", "src"), "SQLDataProvider*.cs"))
+			foreach (string file in Directory.GetFiles(Path.Combine(root, "Prisanor.RENNENEX.DataAccess", "src"), "SQLDataProvider*.cs"))
 			{
 				foreach (string method in Regex.Split(File.ReadAllText(file), @"^\s*public\s+[\w.]+\s+(?=\w+\s*\()", RegexOptions.Multiline))
 				{
