@@ -471,8 +471,8 @@ namespace Prisanor.RENNENEX.Platform
                     #endregion
                     #region Create all the data for the periods that the user wants
                     // Periods finer than lowestPeriod get no direct calculation. Each coarse value
-                    // is copied down to them instead. Each copy is dated at the end of the finer
-                    // period that contains the coarse entry's date.
+                    // is copied down to them instead, a new entry for each period. Each copy is
+                    // dated at the end of the finer period that contains the coarse entry's date.
                     if (lowestPeriod == StatPeriodType.Weekly)
                     {
                         foreach (Entry weekEntry in m_weeklyEntries)
@@ -487,7 +487,7 @@ namespace Prisanor.RENNENEX.Platform
                         {
                             Entry newEntry = new Entry(m_statisticID, biWeekEntry.StatisticValue, biWeekEntry.EntryDate, StatPeriodType.Daily, "", "");
                             m_dailyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.Weekly;
+                            newEntry = new Entry(m_statisticID, biWeekEntry.StatisticValue, biWeekEntry.EntryDate, StatPeriodType.Weekly, "", "");
                             m_weeklyEntries.Add(newEntry);
                         }
                     }
@@ -497,10 +497,10 @@ namespace Prisanor.RENNENEX.Platform
                         {
                             Entry newEntry = new Entry(m_statisticID, semiMonthEntry.StatisticValue, semiMonthEntry.EntryDate, StatPeriodType.Daily, "", "");
                             m_dailyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.Weekly;
+                            newEntry = new Entry(m_statisticID, semiMonthEntry.StatisticValue, semiMonthEntry.EntryDate, StatPeriodType.Weekly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(semiMonthEntry.EntryDate, StatPeriodType.Weekly);
                             m_weeklyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.BiWeekly;
+                            newEntry = new Entry(m_statisticID, semiMonthEntry.StatisticValue, semiMonthEntry.EntryDate, StatPeriodType.BiWeekly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(semiMonthEntry.EntryDate, StatPeriodType.BiWeekly);
                             m_biWeeklyEntries.Add(newEntry);
                         }
@@ -511,13 +511,13 @@ namespace Prisanor.RENNENEX.Platform
                         {
                             Entry newEntry = new Entry(m_statisticID, monthEntry.StatisticValue, monthEntry.EntryDate, StatPeriodType.Daily, "", "");
                             m_dailyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.Weekly;
+                            newEntry = new Entry(m_statisticID, monthEntry.StatisticValue, monthEntry.EntryDate, StatPeriodType.Weekly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(monthEntry.EntryDate, StatPeriodType.Weekly);
                             m_weeklyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.BiWeekly;
+                            newEntry = new Entry(m_statisticID, monthEntry.StatisticValue, monthEntry.EntryDate, StatPeriodType.BiWeekly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(monthEntry.EntryDate, StatPeriodType.BiWeekly);
                             m_biWeeklyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.SemiMonthly;
+                            newEntry = new Entry(m_statisticID, monthEntry.StatisticValue, monthEntry.EntryDate, StatPeriodType.SemiMonthly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(monthEntry.EntryDate, StatPeriodType.SemiMonthly);
                             m_semiMonthlyEntries.Add(newEntry);
                         }
@@ -528,16 +528,16 @@ namespace Prisanor.RENNENEX.Platform
                         {
                             Entry newEntry = new Entry(m_statisticID, quarterEntry.StatisticValue, quarterEntry.EntryDate, StatPeriodType.Daily, "", "");
                             m_dailyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.Weekly;
+                            newEntry = new Entry(m_statisticID, quarterEntry.StatisticValue, quarterEntry.EntryDate, StatPeriodType.Weekly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(quarterEntry.EntryDate, StatPeriodType.Weekly);
                             m_weeklyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.BiWeekly;
+                            newEntry = new Entry(m_statisticID, quarterEntry.StatisticValue, quarterEntry.EntryDate, StatPeriodType.BiWeekly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(quarterEntry.EntryDate, StatPeriodType.BiWeekly);
                             m_biWeeklyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.SemiMonthly;
+                            newEntry = new Entry(m_statisticID, quarterEntry.StatisticValue, quarterEntry.EntryDate, StatPeriodType.SemiMonthly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(quarterEntry.EntryDate, StatPeriodType.SemiMonthly);
                             m_semiMonthlyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.Monthly;
+                            newEntry = new Entry(m_statisticID, quarterEntry.StatisticValue, quarterEntry.EntryDate, StatPeriodType.Monthly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(quarterEntry.EntryDate, StatPeriodType.Monthly);
                             m_monthlyEntries.Add(newEntry);
                         }
@@ -548,19 +548,19 @@ namespace Prisanor.RENNENEX.Platform
                         {
                             Entry newEntry = new Entry(m_statisticID, yearEntry.StatisticValue, yearEntry.EntryDate, StatPeriodType.Daily, "", "");
                             m_dailyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.Weekly;
+                            newEntry = new Entry(m_statisticID, yearEntry.StatisticValue, yearEntry.EntryDate, StatPeriodType.Weekly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(yearEntry.EntryDate, StatPeriodType.Weekly);
                             m_weeklyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.BiWeekly;
+                            newEntry = new Entry(m_statisticID, yearEntry.StatisticValue, yearEntry.EntryDate, StatPeriodType.BiWeekly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(yearEntry.EntryDate, StatPeriodType.BiWeekly);
                             m_biWeeklyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.SemiMonthly;
+                            newEntry = new Entry(m_statisticID, yearEntry.StatisticValue, yearEntry.EntryDate, StatPeriodType.SemiMonthly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(yearEntry.EntryDate, StatPeriodType.SemiMonthly);
                             m_semiMonthlyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.Monthly;
+                            newEntry = new Entry(m_statisticID, yearEntry.StatisticValue, yearEntry.EntryDate, StatPeriodType.Monthly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(yearEntry.EntryDate, StatPeriodType.Monthly);
                             m_monthlyEntries.Add(newEntry);
-                            newEntry.Period = StatPeriodType.Quarterly;
+                            newEntry = new Entry(m_statisticID, yearEntry.StatisticValue, yearEntry.EntryDate, StatPeriodType.Quarterly, "", "");
                             newEntry.EntryDate = m_parentCompany.Calendars.ThisPeriodEndDate(yearEntry.EntryDate, StatPeriodType.Quarterly);
                             m_quarterlyEntries.Add(newEntry);
                         }

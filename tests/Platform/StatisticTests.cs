@@ -43,6 +43,23 @@ namespace Prisanor.Tests.Platform
 			Assert.Equal(new object[] { 7L, 3L, Tue + PlatformWorld.EOD }, w.CallsOf("EntrySet")[0].Take(3));
 			Assert.Equal(new[] { "BeginTransaction", "StatisticSetLastRecalcTime", "CommitTransaction" },
 				w.Calls.ConvertAll(c => c.Key).FindAll(m => m.EndsWith("Transaction") || m.StartsWith("StatisticSet")));
+
+			// From a monthly statistic, each month's value is copied down to every finer period,
+			// dated at the end of the finer period holding the month's end (30 April 2024: Tuesday).
+			w = new PlatformWorld();
+			w.Stat(1, St.StatGraphType.Standard, St.StatPeriodType.Monthly, true);
+			w.Stat(3, St.StatGraphType.Equation, St.StatPeriodType.Daily, false);
+			w.Equation(3, 30, 1, "*", "2");
+			w.Entry(1, new DateTime(2024, 4, 30), St.StatPeriodType.Monthly, 10);
+			w.Answers["EntryGetLastEntryDateByStatisticID"] = a => new DateTime(2024, 4, 30);
+			w.Answers["StatisticSetLastRecalcTime"] = a => 3L;
+			equation = w.Load(3);
+			equation.CalculateValues(w.User, new DateTime(2024, 4, 1));
+
+			Assert.Equal(St.StatPeriodType.Daily, equation.DailyEntries.FindByDate(new DateTime(2024, 4, 30) + PlatformWorld.EOD).Period);
+			Entry week = equation.WeeklyEntries.FindByDate(new DateTime(2024, 5, 5) + PlatformWorld.EOD);
+			Assert.Equal(new object[] { St.StatPeriodType.Weekly, 20m }, new object[] { week.Period, week.StatisticValue });
+			Assert.Equal(new DateTime(2024, 4, 30) + PlatformWorld.EOD, equation.SemiMonthlyEntries.FindByDate(new DateTime(2024, 4, 30) + PlatformWorld.EOD).EntryDate);
 		}
 
 		[Fact]
