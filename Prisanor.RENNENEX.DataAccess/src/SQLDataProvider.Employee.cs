@@ -698,11 +698,14 @@ namespace Prisanor.RENNENEX.DataAccess
                 sqlParameters[1] = new SqlParameter("@CompanyID", SqlDbType.Int);
                 sqlParameters[1].Value = CompanyID;
 
-                // Runs only inside an open transaction. When m_transaction is null the method does
-                // nothing and reports no error.
+                // Uses the open transaction if there is one, else the plain connection.
                 if (m_transaction != null)
                 {
                     SqlHelper.ExecuteNonQuery(m_transaction, CommandType.StoredProcedure, "EntriesDelete", sqlParameters);
+                }
+                else
+                {
+                    SqlHelper.ExecuteNonQuery(m_connection, CommandType.StoredProcedure, "EntriesDelete", sqlParameters);
                 }
             }
             catch (Exception ex)

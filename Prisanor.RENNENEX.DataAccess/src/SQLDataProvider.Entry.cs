@@ -25,11 +25,15 @@ namespace Prisanor.RENNENEX.DataAccess
 				paramList[3] = new SqlParameter("@Period", SqlDbType.SmallInt);
 				paramList[3].Value = Period;
 					
-				// The stored procedure is executed only when a transaction is open. With no
-				// transaction the method returns without touching the database.
+				// Joins the current transaction when one is open. Otherwise it runs on the plain
+				// connection.
 				if(m_transaction!=null)
 				{
 					SqlHelper.ExecuteNonQuery(m_transaction, CommandType.StoredProcedure, "EntriesDeleteByPeriod", paramList);
+				}
+				else
+				{
+					SqlHelper.ExecuteNonQuery(m_connection, CommandType.StoredProcedure, "EntriesDeleteByPeriod", paramList);
 				}
 			}
 			catch(Exception e)

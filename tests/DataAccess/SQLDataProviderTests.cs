@@ -25,6 +25,8 @@ namespace Prisanor.Tests.DataAccess
 			Assert.Throws<SqlException>(() => provider.CalculationQueueCount());
 			Assert.Throws<SqlException>(() => provider.BeginTransaction());
 			Assert.False(provider.IsTransactionActive());
+			// With no transaction open, a delete still goes to the server.
+			Assert.Throws<ApplicationException>(() => provider.EntriesDeleteByPeriod(1, 2, DateTime.Today, 1));
 			// A failure the provider logs still reaches the caller, named.
 			ApplicationException e = Assert.Throws<ApplicationException>(() => provider.CompanyUserRoleSet(1, 5, 7, ProjectConstants.Roles.Web_User, false));
 			Assert.StartsWith("SQLDataProvider.CompanyUserRoleSet (UserID = 5, CompanyID = 7) ", e.Message);
