@@ -79,7 +79,7 @@ namespace Prisanor.SQLDatabaseManager
 		/// the procedures below, because the list procedure selects [sequence].
 		/// </summary>
 		private static string sqlUpgradeDBTo3526_CalculationQueueStatisticSequenceField = "ALTER TABLE [CalculationQueueStatistic] ADD [sequence] [int] IDENTITY(1,1) NOT NULL;";
-		private static string sqlUpgradeDBTo3526_AddFieldToCalculationQueueStatisticIndex = "ALTER INDEX [IX_CalculationQueueStatistic] ON [dbo].[CalculationQueueStatistic] REBUILD WITH ( FILLFACTOR = 90 ,PAD_INDEX = OFF ,SORT_IN_TEMPDB = OFF, DROP_EXISTING = ON, ONLINE = OFF)";
+		private static string sqlUpgradeDBTo3526_AddFieldToCalculationQueueStatisticIndex = "CREATE INDEX [IX_CalculationQueueStatistic] ON [dbo].[CalculationQueueStatistic] ([queue_id], [sequence]) WITH ( FILLFACTOR = 90 ,PAD_INDEX = OFF ,SORT_IN_TEMPDB = OFF, DROP_EXISTING = ON, ONLINE = OFF)";
 
 		private static string sqlUpgradeDBTo3526_CalculationQueueStatisticSet = "ALTER PROCEDURE [CalculationQueueStatistic_Set](@queue_id int," +
 																					"@targetLeadId int," +
@@ -278,8 +278,8 @@ namespace Prisanor.SQLDatabaseManager
 
 		/// <summary>
 		/// Applies the 3526 changes in one transaction: clearing the calculation tables, adding the
-		/// sequence column, rebuilding its index, and altering the statistic procedures. It then
-		/// records the version and disables auto close on a separate connection.
+		/// sequence column, recreating its index with that column, and altering the statistic
+		/// procedures. It then records the version and disables auto close on a separate connection.
 		/// </summary>
 		public static void UpgradeDatabaseTo3526(string ServerName)
 		{

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 using Xunit;
@@ -57,6 +58,20 @@ namespace Prisanor.Tests.DataAccess
 				}
 			}
 			Assert.Equal(321, called.Count);
+		}
+
+		// The database manager's upgrade steps run their statements as written, so each must parse.
+		[Fact]
+		public void UpgradeStatementsParse()
+		{
+			Type utilities = typeof(Prisanor.SQLDatabaseManager.frmActivationWizard).Assembly.GetType("Prisanor.SQLDatabaseManager.Utilities");
+			foreach (FieldInfo field in utilities.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				string sql = field.Name.StartsWith("sqlUpgradeDB", StringComparison.OrdinalIgnoreCase) ? string.Format((string)field.GetValue(null), 3535) : "";
+				IList<ParseError> errors;
+				new TSql110Parser(true).Parse(new StringReader(sql), out errors);
+				Assert.True(errors.Count == 0, field.Name + ": " + string.Join(" ", errors.Select(e => e.Message)));
+			}
 		}
 	}
 }
