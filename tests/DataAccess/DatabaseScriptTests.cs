@@ -65,11 +65,11 @@ namespace Prisanor.Tests.DataAccess
 		public void UpgradeStatementsParse()
 		{
 			Type utilities = typeof(Prisanor.SQLDatabaseManager.frmActivationWizard).Assembly.GetType("Prisanor.SQLDatabaseManager.Utilities");
-			foreach (FieldInfo field in utilities.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			foreach (FieldInfo field in utilities.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where(f => f.Name.StartsWith("sqlUpgradeDB", StringComparison.OrdinalIgnoreCase)))
 			{
-				string sql = field.Name.StartsWith("sqlUpgradeDB", StringComparison.OrdinalIgnoreCase) ? string.Format((string)field.GetValue(null), 3535) : "";
 				IList<ParseError> errors;
-				new TSql110Parser(true).Parse(new StringReader(sql), out errors);
+				new TSql110Parser(true).Parse(new StringReader(string.Format((string)field.GetValue(null), 3535)), out errors);
 				Assert.True(errors.Count == 0, field.Name + ": " + string.Join(" ", errors.Select(e => e.Message)));
 			}
 		}
